@@ -145,6 +145,19 @@ public class HFScript : MonoBehaviour {
 
 
 	public static void valid_hf(list_hf hf){
+		int pos = items_to_pos(hf);
+		if (hf_bool[pos])
+			return;
+		hf_bool[pos] = true;
+		PlayerPrefs.SetInt("hf_info" + pos, 1);
+		notif_count++;
+		// As in TaskScript, the badge and the rows are tested: they may be gone with the room.
+		if (notif_go) {
+			notif_go.SetActive(true);
+			notif_label.text = notif_count + "";
+		}
+		if (all_oneHF[pos])
+			all_oneHF[pos].change_state(OneHFScript.state.button_money);
 	}
 
 	void Start () {

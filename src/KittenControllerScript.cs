@@ -519,6 +519,7 @@ public class KittenControllerScript : MonoBehaviour {
 				kitten_emote.define_enable = true;
 				kitten_animator.SetBool("master_on", true);
 				master_on = true;
+				HandleTouchScript.OnTouch += training;
 				training_stop = false;
 			}
 		}
@@ -714,7 +715,7 @@ public class KittenControllerScript : MonoBehaviour {
 
 	public void training()
 	{
-		if (HandleTouchScript.curr_touch == HandleTouchScript.all_touch.null_touch) {//tap
+		if (HandleTouchScript.curr_touch == HandleTouchScript.all_touch.nothing) {//tap
 			if (kitten_animator.GetBool ("master_on")) {
 				kitten_animator.SetBool ("master_on", false);
 				kitten_animator.SetBool ("sit", true);

@@ -43,15 +43,14 @@ public class KittenCustomizeScript : MonoBehaviour
 	}
 
 	void Start(){
-		// shine is still 0 here unless set before Start, because refresh, which loads it, runs
-		// after this check.
+		// refresh loads shine before the check.
+		refresh();
 		if(shine == 1){
 			foreach(ParticleSystem a in shineParticles){
 				a.Play();
 			}
 			StartCoroutine(stop_shine());
 		}
-		refresh();
 
 		// A my_kittens value of 6 is drawn 30% larger.
 		if(settings.my_kittens[reference] == 6){

@@ -90,13 +90,13 @@ public class PanelShowPriceScript : MonoBehaviour
 	public void pay()
 	{
 
-		// The check needs 7 gems but 3 are taken, and none at tutorial step 12.
+		// The wake-up takes the 7 gems it shows, and none at tutorial step 12.
 		if(curr_state == state.wake_up && settings.emerald >= 7)
 		{
 			panelSleep.pay_wake_up();
 			if(PlayerPrefs.GetInt("tutorial", 0) != 12)
 			{
-				settings.emerald -= 3;
+				settings.emerald -= 7;
 			}
 		}
 		else if(curr_state == state.wake_up)

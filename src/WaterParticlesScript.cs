@@ -35,6 +35,7 @@ public class WaterParticlesScript : MonoBehaviour {
 			kitten_animator.SetBool ("shake", true);
 
 			HFScript.valid_hf (HFScript.list_hf.go_shower);
+			TaskScript.valid_task (TaskScript.list_task.use_all_soap);
 
 			tween_clean.PlayForward ();
 

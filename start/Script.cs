@@ -1,0 +1,126 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+// One line of the input script: a device event, as the phone and the UI event system deliver it.
+public static class Script
+{
+	public static void Run(string line)
+	{
+		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#"))
+			return;
+		switch (w[0])
+		{
+		case "wait":
+			Engine.Run(Number(w[1]));
+			break;
+		case "tap":
+			Press(Point(w[1]));
+			Release();
+			break;
+		case "hold":
+			Press(Point(w[1]));
+			Engine.Run(Number(w[2]));
+			Release();
+			break;
+		case "drag":
+			Drag(Point(w[1]), Point(w[2]), w.Length > 3 ? Number(w[3]) : 0.3f);
+			break;
+		case "key":
+			KeyCode key = Enum.Parse<KeyCode>(w[1], true);
+			Input.SetKey(key, true);
+			Engine.Frame();
+			Input.SetKey(key, false);
+			Engine.Frame();
+			break;
+		case "click":
+			GameObject button = Find(w[1]);
+			if (w.Length > 3)
+				button.SendMessage(w[2], Argument(w[3]));
+			else
+				button.SendMessage(w[2]);
+			Engine.Frame();
+			break;
+		case "trigger":
+			Find(w[1]).SendMessage("OnTriggerEnter", Find(w[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+			Engine.Frame();
+			break;
+		case "collide":
+			Contact.Deliver(Find(w[1]), Find(w[2]));
+			Engine.Frame();
+			break;
+		case "show":
+			Console.WriteLine(Show(w[1]));
+			break;
+		default:
+			throw new ArgumentException("unknown input line: " + line);
+		}
+	}
+
+	public static string Show(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+			return name + ": not active";
+		UILabel label = go.GetComponent<UILabel>();
+		return name + ": " + (label != null ? label.text : "active");
+	}
+
+	static GameObject Find(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+			throw new ArgumentException("no active object " + name);
+		return go;
+	}
+
+	static float Number(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	static object Argument(string s)
+	{
+		if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i))
+			return i;
+		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
+			return f;
+		return s;
+	}
+
+	// X,Y on the screen, or where the main camera sees the named object.
+	static Vector3 Point(string s)
+	{
+		string[] xy = s.Split(',');
+		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
+			return new Vector3(x, Number(xy[1]), 0f);
+		Vector3 p = Camera.main.WorldToScreenPoint(Find(s).transform.position);
+		return new Vector3(p.x, p.y, 0f);
+	}
+
+	static void Press(Vector3 p)
+	{
+		Input.SetMouse(p);
+		Input.SetButton("Fire1", true);
+		Engine.Frame();
+	}
+
+	static void Release()
+	{
+		Input.SetButton("Fire1", false);
+		Engine.Frame();
+	}
+
+	static void Drag(Vector3 from, Vector3 to, float seconds)
+	{
+		Press(from);
+		int steps = Math.Max(1, (int)(seconds * 30f));
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetMouse(Vector3.Lerp(from, to, (float)i / steps));
+			Engine.Frame();
+		}
+		Release();
+	}
+}
