@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // One line of the input script: a device event, as the phone and the UI event system deliver it.
@@ -35,11 +38,7 @@ public static class Script
 			Engine.Frame();
 			break;
 		case "click":
-			GameObject button = Find(w[1]);
-			if (w.Length > 3)
-				button.SendMessage(w[2], Argument(w[3]));
-			else
-				button.SendMessage(w[2]);
+			Click(Find(w[1]), w[2], w.Length > 3 ? new[] { Argument(w[3]) } : new object[0]);
 			Engine.Frame();
 			break;
 		case "trigger":
@@ -65,6 +64,30 @@ public static class Script
 			return name + ": not active";
 		UILabel label = go.GetComponent<UILabel>();
 		return name + ": " + (label != null ? label.text : "active");
+	}
+
+	// A button's click reaches the game's scripts on the object that have the method, as the
+	// button's target is set in the scene, not the NGUI pieces beside them.
+	static void Click(GameObject button, string method, object[] args)
+	{
+		foreach (MonoBehaviour script in button.GetComponents<MonoBehaviour>())
+		{
+			MethodInfo info = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
+			if (script.GetType().Assembly != typeof(GameSettingsScript).Assembly || info == null)
+				continue;
+			try
+			{
+				if (info.Invoke(script, args) is IEnumerator routine)
+					script.StartCoroutine(routine);
+			}
+			catch (TargetInvocationException e)
+			{
+				Console.WriteLine("Exception: " + e.InnerException);
+				Engine.Errors.Add(e.InnerException);
+			}
+			return;
+		}
+		throw new ArgumentException("no script on " + button.name + " has " + method);
 	}
 
 	static GameObject Find(string name)

@@ -157,7 +157,6 @@ static partial class LevelScene
 			button.transform.localPosition = new Vector3(108 + 100 * i, 0, 0);
 			griffoirGame.all_button[i] = button.transform;
 			griffoirGame.all_tween_color[i] = button.AddComponent<TweenColor>();
-			griffoirGame.all_tween_color[i].from = Color.white;
 			griffoirGame.all_small_explode[i] = Particles("small_explode", button);
 			griffoirGame.all_big_explode[i] = Particles("big_explode", button);
 			griffoirGame.all_heart[i] = Make.Add<UISprite>("heart_" + i, ui.inside);
@@ -213,6 +212,7 @@ static partial class LevelScene
 		laser.cameraFollow = cameraFollow;
 		laser.tweenMenuBot = panelBot.all_progress;
 		laser.laserGameScript = laserGame;
+		laserGame.laserScript = laser;
 		laser.laser_point = Make.Obj("laser_point", laserGame.gameObject).transform;
 		laser.myRenderer = laser.laser_point.gameObject.AddComponent<Renderer>();
 		laser.laser_standard = Make.Obj("laser_standard", laser.laser_point.gameObject);
@@ -328,7 +328,7 @@ static partial class LevelScene
 			ui.particles[i] = Particles("star_particles_" + i, ui.inside);
 			StarsScript star = Make.Add<StarsScript>("star_fly_" + i, ui.panel);
 			star.gameObject.AddComponent<TweenTransform>();
-			star.gameObject.AddComponent<TweenRotation>().to = new Vector3(0, 0, 360);
+			star.gameObject.AddComponent<TweenRotation>();
 			star.to = panelBot.count_stars.transform;
 			star.tweenScaleButton = starBounce;
 			star.trail = Particles("trail", star.gameObject);

@@ -37,7 +37,6 @@ static partial class LevelScene
 		cameraFollow = mainCamera.AddComponent<CameraFollowScript>();
 		cameraFollow.follow = false;
 		mainCamera.AddComponent<PinchZoomScript>();
-		mainCamera.AddComponent<AudioListener>();
 		cameraInterface = Make.Obj("Camera_interface", uiRoot);
 		cameraInterface.AddComponent<Camera>();
 		cameraInterface.AddComponent<CameraInterfaceScript>();
@@ -92,7 +91,6 @@ static partial class LevelScene
 			box.center = new Vector3(0, 0.3f, 0);
 			box.size = new Vector3(0.5f, 0.6f, 0.8f);
 			kitten.AddComponent<Animator>();
-			kitten.AddComponent<AudioSource>();
 			Make.Add<SkinnedMeshRenderer>("body", kitten).material = settings.material_body[i];
 			GameObject head = Make.Obj("head", kitten);
 			head.transform.localPosition = new Vector3(0, 0.4f, 0.3f);
@@ -141,7 +139,6 @@ static partial class LevelScene
 		tutorial.hf_button = Button("button_hf", panel);
 		tutorial.unlock_laser = Make.Obj("unlock_laser", panel);
 		tutorial.tweenPanelBot = Make.Add<UIButton>("button_panel_bot", panel);
-		tutorial.rewardedEmerald = rewarded.gameObject;
 
 		// The arrow and the spots it points at (buttons of the bottom panel, the sleep button ...).
 		tutorial.arrow_tuto = Make.Obj("arrow_tuto", panel).transform;
@@ -191,17 +188,17 @@ static partial class LevelScene
 		controller.head_kitten = head.transform;
 		controller.finger = finger.transform;
 		controller.nameHash = new string[] { "idle", "walk", "run" };
-		controller.sleepParticles = Particles("sleep_particles", head);
-		controller.peeParticles = Particles("pee_particles", kitten);
-		controller.pooParticles = Particles("poo_particles", kitten);
+		controller.sleepParticles = Make.Add<ParticleSystem>("sleep_particles", head);
+		controller.peeParticles = Make.Add<ParticleSystem>("pee_particles", kitten);
+		controller.pooParticles = Make.Add<ParticleSystem>("poo_particles", kitten);
 
 		// The high five: the paw glows, the clap, the bag of gold.
 		HighFiveScript highFive = Make.Add<HighFiveScript>("high_five", kitten);
 		highFive.gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "clap" };
 		highFive.kitten_animator = kitten.GetComponent<Animator>();
 		highFive.kitten_script = controller;
-		highFive.particles = Particles("high_five_particles", paw);
-		highFive.particles_clap = Particles("clap_particles", paw);
+		highFive.particles = Make.Add<ParticleSystem>("high_five_particles", paw);
+		highFive.particles_clap = Make.Add<ParticleSystem>("clap_particles", paw);
 		highFive.prefab_gold = GoldBag();
 		controller.highFiveScript = highFive;
 
@@ -215,7 +212,6 @@ static partial class LevelScene
 		GameObject bag = Make.Obj("bag_of_gold", null, 22, "gold");
 		bag.transform.position = new Vector3(1.3f, -0.7f, -6);
 		bag.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-		bag.AddComponent<Rigidbody>();
 		bag.SetActive(false);
 		Engine.MakePrefab(bag);
 		return bag;
@@ -230,8 +226,8 @@ static partial class LevelScene
 		gift.AddComponent<Rigidbody>();
 		EmeraldGiftScript script = gift.AddComponent<EmeraldGiftScript>();
 		script.obj = Make.Obj("emerald", gift);
-		script.particles = Particles("emerald_particles", gift);
-		script.particles_shining = Particles("emerald_shining", gift);
+		script.particles = Make.Add<ParticleSystem>("emerald_particles", gift);
+		script.particles_shining = Make.Add<ParticleSystem>("emerald_shining", gift);
 		script.clip = new AudioClip { name = "emerald" };
 		script.goldtext = Text("emerald_text", new Vector3(1.2f, 0, -6));
 	}
@@ -250,6 +246,9 @@ static partial class LevelScene
 	static void Emote(GameObject kitten)
 	{
 		KittenEmoteScript emote = kitten.AddComponent<KittenEmoteScript>();
+		// The faces play on a layer of their own, over the body's states.
+		foreach (string face in new[] { "smile", "sad", "angry", "blink", "miauler", "dream", "surprise", "grimace", "yawn", "complice" })
+			kitten.GetComponent<Animator>().boolLayers[face] = 1;
 		emote.clip_miauler = new AudioSource[3];
 		emote.hit_sound = new AudioClip[3];
 		for (int i = 0; i < 3; i++)

@@ -5,7 +5,7 @@ using UnityEngine;
 // room's scripts use; the task and achievement lists; the in-app, ads, reminder and Facebook objects.
 static partial class LevelScene
 {
-	// Objects the games builder reads (Ui() runs before Games()).
+	// Objects the other builders read (Ui() runs after Room(), before Games()).
 	internal static PanelManagerScript panelManager;
 	internal static GameObject panelTop;
 	internal static PanelBotScript panelBot;
@@ -45,8 +45,9 @@ static partial class LevelScene
 		panelManager.all_panels = panels.ToArray();
 	}
 
-	// "Panel_top": the money of GameSettingsScript (gold, emeralds, stars: CountStarsScript), the day, the badge of the task and
-	// achievement buttons ("notif_red"), the task arrow, the promotion button, "remove_ads" (hidden at start).
+	// "Panel_top": the money of GameSettingsScript (gold, emeralds, stars: CountStarsScript), the day, the
+	// badge of the task and achievement buttons ("notif_red"), the task arrow, the promotion button,
+	// "remove_ads" (hidden at start).
 	static void Top()
 	{
 		panelTop = Make.Obj("Panel_top", uiRoot);
@@ -90,8 +91,8 @@ static partial class LevelScene
 		info.progress_poop = Bar("progress_poop", progress);
 		info.progress_fur = Bar("progress_fur", progress);
 		info.progress_sleep = Bar("progress_sleep", progress);
-		panelBot.nbrEatLabel = Label("label_nbr", Make.Obj("button_eat", progress));
-		panelBot.nbrPoopLabel = Label("label_nbr", Make.Obj("button_poop", progress));
+		panelBot.nbrEatLabel = Label("label_food", progress);
+		panelBot.nbrPoopLabel = Label("label_poop", progress);
 		griffoirLock = Lock("button_griffoir", progress, 3);
 		mirrorLock = Lock("button_mirror", progress, 10);
 		GameObject sleeping = Make.Obj("button_sleeping", progress);
@@ -101,12 +102,11 @@ static partial class LevelScene
 		dream.notif.SetActive(false);
 		sleeping.SetActive(false);
 		panelBot.button_action = new GameObject[] { Make.Obj("button_sleep", progress), sleeping };
-		Make.Obj("button_games", progress);
 		panelBot.all_progress = progress;
 
 		// The toys, shown by Show_games.
 		panelBot.all_games = Make.Obj("all_games", bot);
-		panelBot.nbrWoolLabel = Label("label_nbr", Make.Obj("button_wool", panelBot.all_games));
+		panelBot.nbrWoolLabel = Label("label_wool", panelBot.all_games);
 		laserLock = Lock("button_laser", panelBot.all_games, 2);
 		panelBot.nbrLaserLabel = Label("label_nbr", laserLock.gameObject);
 		panelBot.all_games.SetActive(false);

@@ -9,12 +9,12 @@ static class Scenes
 		Engine.Register("level", LevelScene.Build);
 		Engine.Register("shop", ShopScene.Build);
 		Engine.Register("shop_new", ShopNewScene.Build);
-		//TEMP Engine.Register("shop_items", ShopItemsScene.Build);
+		Engine.Register("shop_items", ShopItemsScene.Build);
 		Engine.Register("shop_kitten", ShopKittenScene.Build);
 		Engine.Register("slot_machine_level_new", SlotMachineScene.Build);
-		//TEMP Engine.Register("bathroom", BathroomScene.Build);
-		//TEMP Engine.Register("run", RunScene.Build);
-		//TEMP Engine.Register("jump_snow", JumpSnowScene.Build);
-		//TEMP Engine.Register("woll", WollScene.Build);
+		Engine.Register("bathroom", BathroomScene.Build);
+		Engine.Register("run", RunScene.Build);
+		Engine.Register("jump_snow", JumpSnowScene.Build);
+		Engine.Register("woll", WollScene.Build);
 	}
 }

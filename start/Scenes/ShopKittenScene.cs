@@ -6,7 +6,7 @@ static class ShopKittenScene
 {
 	public static void Build()
 	{
-		Common.Settings();
+		GameSettingsScript settings = Common.Settings();
 		FadingScript fading = Make.Add<FadingScript>("Fading");
 		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
 
@@ -17,6 +17,7 @@ static class ShopKittenScene
 
 		GameObject root = Make.Obj("UI Root");
 		root.AddComponent<UIRoot>();
+		ShopScene.Money(settings, root);
 		PanelShopKittenScript shop = Make.Add<PanelShopKittenScript>("Panel_shop_kitten", root);
 		shop.fadingScript = fading;
 		shop.tweenRotation = carousel;

@@ -9,13 +9,14 @@ static class ShopScene
 
 	public static void Build()
 	{
-		Common.Settings();
+		GameSettingsScript settings = Common.Settings();
 		KittenCustomizeScript kitten = Common.Kitten("kitten");
 		FadingScript fading = Make.Add<FadingScript>("Fading");
 		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
 
 		GameObject root = Make.Obj("UI Root");
 		root.AddComponent<UIRoot>();
+		Money(settings, root);
 		PanelShopScript shop = Make.Add<PanelShopScript>("Panel_shop", root);
 		GameObject panel = shop.gameObject;
 		shop.kitten = kitten.gameObject;
@@ -87,6 +88,15 @@ static class ShopScene
 		element.emerald = emerald;
 		element.marker = marker;
 		element.kitten_custo = kitten;
+	}
+
+	// The money shown at the top: "label_gold" and "label_emerald".
+	internal static GameObject Money(GameSettingsScript settings, GameObject root)
+	{
+		GameObject top = Make.Obj("Panel_top", root);
+		settings.label_gold = Make.Add<UILabel>("label_gold", top);
+		settings.label_emerald = Make.Add<UILabel>("label_emerald", top);
+		return top;
 	}
 
 	// "Panel_InApp" (closed): the emerald packs of the store, each with its price label, and the store's

@@ -6,11 +6,15 @@ static class SlotMachineScene
 {
 	public static void Build()
 	{
-		Common.Settings();
+		GameSettingsScript settings = Common.Settings();
 		Common.MainCamera(new Vector3(0, 0, -10), Vector3.zero);
 
 		GameObject root = Make.Obj("UI Root");
 		root.AddComponent<UIRoot>();
+		// The money and the stars the spins cost (hidden at none).
+		GameObject top = ShopScene.Money(settings, root);
+		settings.count_stars = Make.Add<CountStarsScript>("stars", top);
+		settings.count_stars.label_nbr = Make.Add<UILabel>("label_stars", settings.count_stars.gameObject);
 		PanelGameCasinoScript game = Make.Add<PanelGameCasinoScript>("Panel_game", root);
 		FadingScript fading = game.gameObject.AddComponent<FadingScript>();
 		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
@@ -31,7 +35,6 @@ static class SlotMachineScene
 		for (int i = 0; i < 3; i++)
 			game.all_spin[i] = Make.Add<AudioSource>("Spin_" + (i + 1), game.gameObject);
 		game.valid_sound = new AudioClip { name = "valid" };
-		game.applause_sound = new AudioClip { name = "applause" };
 		game.victory_sound = new AudioClip { name = "victory" };
 		game.artifice_particles = Make.Add<ParticleSystem>("Artifice", root);
 		game.panel_buy = Make.Panel("Panel_buy", root);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop: the host API (Engine) that the start and the tests drive,
 // the life cycle messages, coroutines, Invoke timers, destruction, scene loading and Instantiate.
+#pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,22 +10,25 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Timer { public MonoBehaviour owner; public string name; public double due; public float rate; }
+		internal class Timer { public MonoBehaviour owner; public string name; public double due; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<Timer> timers = new List<Timer>();
-		internal static readonly List<(Object obj, double due)> pendingDestroy = new List<(Object, double)>();
+		internal static readonly List<Object> pendingDestroy = new List<Object>();
+		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
+		internal static string pendingLoad;
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
-		internal static string pendingLoad;
-		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		static bool building;
+		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+		// Exceptions thrown by script messages and coroutines, caught and printed as Unity logs them.
 		public static readonly List<Exception> Errors = new List<Exception>();
 
+		// True while a scene builder runs: Awake / OnEnable wait until it is done.
 		public static bool Building
 		{
 			get => building;
@@ -41,9 +45,9 @@ namespace UnityEngine
 			if (!sceneOrder.Contains(scene)) sceneOrder.Add(scene);
 			builders[scene] = build;
 		}
-		internal static int SceneIndex(string scene) => sceneOrder.IndexOf(scene);
-		internal static string SceneName(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
 
+		// Destroys the scene (not DontDestroyOnLoad objects, not prefabs), builds the new one, then
+		// Awake / OnEnable for it and OnLevelWasLoaded for the survivors.
 		public static void Load(string scene)
 		{
 			pendingLoad = null;
@@ -53,12 +57,11 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && go.transform.parentT == null && !go.keep && !go.prefab) DestroyNow(go, true);
-			pendingDestroy.RemoveAll(p => !Object.Alive(p.obj));
-			List<MonoBehaviour> survivors = new List<MonoBehaviour>();
-			foreach (MonoBehaviour mb in behaviours) if (!mb.destroyed && mb.gameObject.Live) survivors.Add(mb);
+				if (!go.destroyed && go.transform.parentT == null && !go.keep && !go.prefab) DestroyNow(go);
+			pendingDestroy.RemoveAll(o => !Object.Alive(o));
+			List<MonoBehaviour> survivors = behaviours.FindAll(mb => mb.gameObject.Live);
 			Application.loadedLevelName = scene;
-			Application.loadedLevel = SceneIndex(scene);
+			Application.loadedLevel = sceneOrder.IndexOf(scene);
 			Time.levelLoadTime = Time.time;
 			building = true;
 			try { build(); }
@@ -67,10 +70,11 @@ namespace UnityEngine
 			RefreshAll();
 			foreach (MonoBehaviour mb in survivors)
 				if (!mb.destroyed) Call(mb, "OnLevelWasLoaded", Application.loadedLevel);
-			foreach (AsyncOperation op in pendingOps.ToArray()) { op.progress = 1; op.isDone = true; }
+			foreach (AsyncOperation op in pendingOps) { op.progress = 1; op.isDone = true; }
 			pendingOps.Clear();
 		}
 
+		// One frame of 1/30 s.
 		public static void Frame()
 		{
 			Time.frameCount++;
@@ -79,35 +83,39 @@ namespace UnityEngine
 			Time.now += Time.timeScale / 30.0;
 			Time.realNow += 1 / 30.0;
 
-			RunStarts();
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.started && mb.awoken && !mb.destroyed && mb.enabledFlag && mb.gameObject.Live)
+				{
+					mb.started = true;
+					Call(mb, "Start", null);
+				}
 			if (Time.timeScale > 0) Each("FixedUpdate");
 			Each("Update");
 			foreach (Coroutine c in routines.ToArray())
 				if (!c.done && c.steppedFrame != Time.frameCount && Ready(c)) Step(c);
 			foreach (Timer t in timers.ToArray())
 			{
-				if (t.due > Time.now + 1e-6 || !timers.Contains(t)) continue;
-				if (t.rate < 0) timers.Remove(t); else t.due += Math.Max(t.rate, 1e-4f);
-				if (!t.owner.destroyed) Call(t.owner, t.name, null);
+				if (t.due > Time.now + 1e-6 || !timers.Remove(t) || t.owner.destroyed) continue;
+				if (!Call(t.owner, t.name, null))
+					Debug.Log("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");
 			}
 			Each("LateUpdate");
 			Each("OnGUI");
-			foreach (var p in pendingDestroy.ToArray())
-			{
-				if (p.due > Time.now + 1e-6) continue;
-				pendingDestroy.Remove(p);
-				DestroyNow(p.obj, true);
-			}
+			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
+			pendingDestroy.Clear();
 			Input.EndFrame();
 			if (pendingLoad != null) Load(pendingLoad);
 		}
 
+		// Frames for that much unscaled time.
 		public static void Run(float seconds)
 		{
 			int n = (int)Math.Round(seconds * 30f);
 			for (int i = 0; i < n; i++) Frame();
 		}
 
+		// A fresh launch: every object gone without messages; timers, time, input, records cleared.
+		// PlayerPrefs and the registered builders stay.
 		public static void Reset()
 		{
 			foreach (GameObject go in objects)
@@ -128,35 +136,32 @@ namespace UnityEngine
 			Time.ResetState();
 			Input.ResetState();
 			Application.ResetState();
-			Random.InitState(12345);
 			Screen.ResetState();
 			Social.ResetState();
+			Random.InitState(12345);
 			AudioSource.ClipsPlayed.Clear();
-			Handheld.ResetState();
 			AudioListener.volume = 1;
-			AudioListener.pause = false;
-			Physics.gravity = new Vector3(0, -9.81f, 0);
 			GUI.color = Color.white;
 			GUI.depth = 0;
 		}
 
+		// Takes go and its children out of the scene: no messages, not found; Instantiate copies it.
 		public static void MakePrefab(GameObject go)
 		{
-			if (go.transform.parentT != null)
-			{
-				go.transform.parentT.children.Remove(go.transform);
-				go.transform.parentT = null;
-			}
+			go.transform.parentT?.children.Remove(go.transform);
+			go.transform.parentT = null;
 			go.prefab = true;
 		}
 
+		// Sets a field (any access) or a settable property by reflection, converting numbers, sequences
+		// to arrays / lists, and GameObject <-> Component as the field's type needs.
 		public static void Set(object target, string field, object value)
 		{
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				FieldInfo f = t.GetField(field, Declared);
 				if (f != null) { f.SetValue(target, Convert(value, f.FieldType)); return; }
-				PropertyInfo p = t.GetProperty(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				PropertyInfo p = t.GetProperty(field, Declared);
 				if (p != null && p.CanWrite) { p.SetValue(target, Convert(value, p.PropertyType)); return; }
 			}
 			throw new MissingFieldException(target.GetType().Name, field);
@@ -170,18 +175,17 @@ namespace UnityEngine
 				Type et = to.IsArray ? to.GetElementType() : to.GetGenericArguments()[0];
 				List<object> items = new List<object>();
 				foreach (object o in seq) items.Add(Convert(o, et));
-				if (to.IsArray)
-				{
-					Array a = Array.CreateInstance(et, items.Count);
-					for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-					return a;
-				}
-				IList l = (IList)Activator.CreateInstance(to);
-				foreach (object o in items) l.Add(o);
-				return l;
+				IList r = to.IsArray ? Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(to);
+				for (int i = 0; i < items.Count; i++)
+					if (to.IsArray) r[i] = items[i]; else r.Add(items[i]);
+				return r;
 			}
-			if (v is GameObject go && typeof(Component).IsAssignableFrom(to)) return go.GetComponent(to);
-			if (v is Component c && to == typeof(GameObject)) return c.gameObject;
+			if (v is GameObject go && typeof(Component).IsAssignableFrom(to))
+			{
+				foreach (Component c in go.components) if (to.IsInstanceOfType(c)) return c;
+				return null;
+			}
+			if (v is Component comp && to == typeof(GameObject)) return comp.gameObject;
 			if (to.IsEnum) return Enum.ToObject(to, v);
 			return System.Convert.ChangeType(v, to, System.Globalization.CultureInfo.InvariantCulture);
 		}
@@ -192,19 +196,19 @@ namespace UnityEngine
 		{
 			if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
 			string where = "";
-			if (e.StackTrace != null)
-				foreach (string line in e.StackTrace.Split('\n'))
-					if (line.Trim().Length > 0) { where = "\n" + line.TrimEnd(); break; }
+			foreach (string line in (e.StackTrace ?? "").Split('\n'))
+				if (line.Trim().Length > 0) { where = "\n" + line.TrimEnd(); break; }
 			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + where);
 			Errors.Add(e);
 		}
 
+		// The script's method of that name (public or private, on its class chain), cached per type.
 		static MethodInfo FindMethod(Type type, string name, bool hasArg)
 		{
 			if (methods.TryGetValue((type, name, hasArg), out MethodInfo found)) return found;
 			MethodInfo best = null;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && best == null; t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				foreach (MethodInfo m in t.GetMethods(Declared))
 				{
 					if (m.Name != name || m.GetParameters().Length > 1 || m.IsGenericMethodDefinition) continue;
 					if (best == null || (m.GetParameters().Length == 1) == hasArg) best = m;
@@ -213,9 +217,9 @@ namespace UnityEngine
 			return best;
 		}
 
-		internal static bool Has(MonoBehaviour mb, string name) => FindMethod(mb.GetType(), name, false) != null;
+		internal static bool Has(MonoBehaviour mb, string name, bool hasArg) => FindMethod(mb.GetType(), name, hasArg) != null;
 
-		// Runs the named method; its result, or null when missing or throwing.
+		// Runs the method; its result, or null when it throws (reported).
 		internal static object Invoke(MonoBehaviour mb, string name, object value)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name, value != null);
@@ -231,14 +235,13 @@ namespace UnityEngine
 			catch (ArgumentException e) { Report(e); return null; }
 		}
 
-		// A message: runs the method when the type has it (an IEnumerator result runs as a coroutine).
+		// A message: runs the method when the script has it; an IEnumerator result runs as a coroutine.
 		internal static bool Call(MonoBehaviour mb, string name, object value)
 		{
 			if (FindMethod(mb.GetType(), name, value != null) == null) return false;
 			if (Invoke(mb, name, value) is IEnumerator e) StartRoutine(mb, e, name);
 			return true;
 		}
-		internal static bool Call(MonoBehaviour mb, string name, object value, bool any) => Call(mb, name, value);
 
 		// ---------------- life cycle ----------------
 
@@ -253,6 +256,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray()) Refresh(mb);
 		}
 
+		// Awake once the object is live; OnEnable / OnDisable when live-and-enabled changes;
+		// an object that is no longer live loses its coroutines.
 		internal static void Refresh(MonoBehaviour mb)
 		{
 			if (building || mb.destroyed) return;
@@ -276,22 +281,10 @@ namespace UnityEngine
 			if (!mb.gameObject.Live) mb.StopAllCoroutines();
 		}
 
-		static bool Running(MonoBehaviour mb) => !mb.destroyed && mb.enabledFlag && mb.started && mb.gameObject.Live;
-
-		static void RunStarts()
-		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (!mb.started && mb.awoken && !mb.destroyed && mb.enabledFlag && mb.gameObject.Live)
-				{
-					mb.started = true;
-					Call(mb, "Start", null);
-				}
-		}
-
 		static void Each(string message)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (Running(mb)) Call(mb, message, null);
+				if (!mb.destroyed && mb.enabledFlag && mb.started && mb.gameObject.Live) Call(mb, message, null);
 		}
 
 		// ---------------- coroutines ----------------
@@ -325,11 +318,11 @@ namespace UnityEngine
 			{
 				case Coroutine child: return child.done;
 				case AsyncOperation op: return op.isDone;
-				case CustomYieldInstruction y: return !y.keepWaiting;
 				default: return true;
 			}
 		}
 
+		// Runs the coroutine to its next yield and notes what it waits for.
 		static void Step(Coroutine c)
 		{
 			while (!c.done)
@@ -352,17 +345,14 @@ namespace UnityEngine
 						child.waiter = c;
 						c.waitOn = child;
 						return;
-					case AsyncOperation op:
-						c.waitOn = op;
-						return;
-					case CustomYieldInstruction y:
-						c.waitOn = y;
-						return;
 					case IEnumerator e:
 						Coroutine nested = StartRoutine(c.owner, e, null);
 						if (nested == null || nested.done) continue;
 						nested.waiter = c;
 						c.waitOn = nested;
+						return;
+					case AsyncOperation op:
+						c.waitOn = op;
 						return;
 					default:
 						return;
@@ -370,47 +360,48 @@ namespace UnityEngine
 			}
 		}
 
+		// A finished coroutine lets the one waiting for it go on at once.
 		static void Finish(Coroutine c)
 		{
 			StopRoutine(c);
 			Coroutine w = c.waiter;
-			if (w != null && !w.done && w.waitOn == c && w.resumeAt <= Time.now + 1e-6) Step(w);
+			if (w != null && !w.done && w.waitOn == c) Step(w);
 		}
 
 		// ---------------- destruction ----------------
 
-		internal static void DestroyNow(Object obj, bool messages)
+		// OnDisable / OnDestroy for the scripts, then the object (and its children) counts as null.
+		internal static void DestroyNow(Object obj)
 		{
 			if (!Object.Alive(obj)) return;
 			if (obj is GameObject go)
 			{
-				List<GameObject> all = new List<GameObject>();
-				foreach (Transform t in go.transform.Collect<Transform>(true, true)) all.Add(t.gameObject);
-				if (messages)
-					foreach (GameObject g in all)
-						foreach (Component c in g.components.ToArray())
-							if (c is MonoBehaviour mb) DestroyBehaviour(mb);
-				foreach (GameObject g in all)
+				Transform[] all = go.transform.Collect<Transform>(true, true);
+				foreach (Transform t in all)
+					foreach (Component c in t.gameObject.components.ToArray())
+						if (c is MonoBehaviour mb) DestroyBehaviour(mb);
+				foreach (Transform t in all)
 				{
-					foreach (Component c in g.components)
+					foreach (Component c in t.gameObject.components)
 					{
 						c.destroyed = true;
 						if (c is MonoBehaviour mb) Forget(mb);
 					}
-					g.destroyed = true;
-					objects.Remove(g);
+					t.gameObject.destroyed = true;
+					objects.Remove(t.gameObject);
 				}
 				go.transform.parentT?.children.Remove(go.transform);
 				go.transform.parentT = null;
 			}
-			else if (obj is Component comp && !(obj is Transform))
+			else if (obj is Component comp)
 			{
-				if (comp is MonoBehaviour mb && messages) DestroyBehaviour(mb);
+				if (comp is Transform) return;
+				if (comp is MonoBehaviour mb) DestroyBehaviour(mb);
 				comp.destroyed = true;
 				comp.gameObject.components.Remove(comp);
 				if (comp is MonoBehaviour m2) Forget(m2);
 			}
-			else if (!(obj is Transform)) obj.destroyed = true;
+			else obj.destroyed = true;
 		}
 
 		static void DestroyBehaviour(MonoBehaviour mb)
@@ -433,44 +424,33 @@ namespace UnityEngine
 
 		// ---------------- Instantiate ----------------
 
-		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
-		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
+		// Copies the hierarchy; every component field by field (the whole class chain), references into
+		// the copied hierarchy (also in arrays and lists) pointing to the copies. The copy is "X(Clone)".
+		internal static Object Clone(Object original, bool setPose, Vector3 pos, Quaternion rot)
 		{
 			if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
 			{
-				Object copy = original.CloneAsset();
-				copy.name = original.name + "(Clone)";
-				return copy;
+				Object asset = original.CloneAsset();
+				asset.name = original.name + "(Clone)";
+				return asset;
 			}
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			List<Component> pairs = new List<Component>();
-			GameObject root = CopyTree(src, null, map, pairs);
-			foreach (Component c in pairs)
-			{
-				Component copy = (Component)map[c];
-				for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Transform); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(Fields))
-						f.SetValue(copy, Remap(f.GetValue(c), map));
-			}
+			List<Component> copied = new List<Component>();
+			GameObject root = CopyTree(src, null, map, copied);
+			foreach (Component c in copied)
+				for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Declared))
+						f.SetValue(map[c], Remap(f.GetValue(c), map));
 			root.name = src.name + "(Clone)";
-			if (parent != null)
-			{
-				root.transform.parentT = parent;
-				parent.children.Add(root.transform);
-			}
-			if (setPose)
-			{
-				root.transform.position = pos;
-				root.transform.rotation = rot;
-			}
+			root.transform.localPosition = setPose ? pos : src.transform.position;
+			root.transform.localRotation = setPose ? rot : src.transform.rotation;
 			Refresh(root);
 			return map[original];
 		}
 
-		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> pairs)
+		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> copied)
 		{
 			GameObject go = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelfFlag = src.activeSelfFlag };
 			Transform st = src.transform, t = go.transform;
@@ -489,9 +469,9 @@ namespace UnityEngine
 				go.components.Add(copy);
 				if (copy is MonoBehaviour mb) behaviours.Add(mb);
 				map[c] = copy;
-				pairs.Add(c);
+				copied.Add(c);
 			}
-			foreach (Transform ch in st.children.ToArray()) CopyTree(ch.gameObject, t, map, pairs);
+			foreach (Transform ch in st.children) CopyTree(ch.gameObject, t, map, copied);
 			return go;
 		}
 
@@ -519,26 +499,17 @@ namespace UnityEngine
 		}
 
 		// Unity's serializer gives a script's serialized fields empty strings, arrays and lists, never null.
-		internal static void FillSerialized(object o, int depth = 0)
+		internal static void FillSerialized(MonoBehaviour mb)
 		{
-			Type stop = o is Component ? typeof(MonoBehaviour) : typeof(object);
-			for (Type t = o.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(Fields))
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Declared))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(mb) != null) continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.GetValue(o) != null) continue;
 					Type ft = f.FieldType;
-					if (ft == typeof(string)) f.SetValue(o, "");
-					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
-					else if (depth < 5 && ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-						&& ft.IsSerializable && !ft.IsAbstract && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null)
-					{
-						object inner = Activator.CreateInstance(ft);
-						FillSerialized(inner, depth + 1);
-						f.SetValue(o, inner);
-					}
+					if (ft == typeof(string)) f.SetValue(mb, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
 				}
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Social API (achievements / sign-in): never signed in; reports are recorded.
+// Stand-in for Unity's Social API (achievements / sign-in): never signed in; progress reports are recorded.
 using System;
 using System.Collections.Generic;
 
@@ -7,9 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
-		void Authenticate(Action<bool> callback);
 	}
 }
 
@@ -19,36 +16,19 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		class LocalUser : ILocalUser
-		{
-			public bool authenticated => false;
-			public string userName => "";
-			public string id => "";
-			public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
-		}
+		class LocalUser : ILocalUser { public bool authenticated => false; }
 
 		public static ILocalUser localUser { get; } = new LocalUser();
-		// Recorded reports: (id, progress) and (board, score).
-		public static readonly List<(string id, double progress)> Progress = new List<(string, double)>();
-		public static readonly List<(string board, long score)> Scores = new List<(string, long)>();
+		// Recorded reports (achievement id, progress), in call order.
+		public static readonly List<(string id, double progress)> Reports = new List<(string, double)>();
 
+		// Not signed in: recorded, and the callback hears false.
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Progress.Add((achievementID, progress));
+			Reports.Add((achievementID, progress));
 			callback?.Invoke(false);
 		}
-		public static void ReportScore(long score, string board, Action<bool> callback)
-		{
-			Scores.Add((board, score));
-			callback?.Invoke(false);
-		}
-		public static void ShowAchievementsUI() { }
-		public static void ShowLeaderboardUI() { }
 
-		internal static void ResetState()
-		{
-			Progress.Clear();
-			Scores.Clear();
-		}
+		internal static void ResetState() => Reports.Clear();
 	}
 }
