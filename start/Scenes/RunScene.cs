@@ -10,7 +10,7 @@ static class RunScene
 	public static void Build()
 	{
 		Common.Settings();
-		Camera cam = Common.MainCamera(new Vector3(0, 3.6f, 53.5f), new Vector3(10, 0, 0));
+		Camera cam = Common.MainCamera(new Vector3(0, 3.6f, 53.5f), Vector3.zero);
 		RunCameraScript runCamera = cam.gameObject.AddComponent<RunCameraScript>();
 		GameObject plane = Make.Obj("touch_plane", cam.gameObject, 8);
 		plane.transform.localPosition = new Vector3(0, 0, 5);
