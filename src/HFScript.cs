@@ -124,7 +124,8 @@ public class HFScript : MonoBehaviour {
             all_oneHF[i].reference=i;
             all_oneHF[i].hfScript=this;
         }
-       
+        // Here rather than in Start: the duplicate of a return to the room gets no Start.
+        refresh_panel();
 
 	}
 
@@ -161,7 +162,6 @@ public class HFScript : MonoBehaviour {
 	}
 
 	void Start () {
-        refresh_panel();
 		
 	}
 

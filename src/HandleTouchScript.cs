@@ -96,6 +96,13 @@ public class HandleTouchScript : MonoBehaviour
 			
 		}
 		else if(Input.GetButtonUp("Fire1")){
+			// A short press released without a swipe, off the kitten (layer 9, where it is a hit), is a tap.
+			RaycastHit hit;
+			if(new_touch && !minimum_size && Time.realtimeSinceStartup - time_touch < 0.5f && !Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 200f, 1 << 9)){
+				curr_touch = all_touch.nothing;
+				if (OnTouch != null)
+					OnTouch();
+			}
 			new_touch=false;
 			minimum_size=false;
 

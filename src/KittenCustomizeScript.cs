@@ -79,6 +79,11 @@ public class KittenCustomizeScript : MonoBehaviour
 		foreach(GameObject i in all_stuff){
 			i.SetActive(false);
 		}
+		foreach(int i in new int[]{stuff_head, stuff_ears, stuff_neck, stuff_glass}){
+			if(i != -1){
+				all_stuff[i].SetActive(true);
+			}
+		}
 
 		// Only references 0 and 1 have helmet keys; any other reference keeps the last loaded
 		// value.

@@ -23,6 +23,11 @@ public class PanelInAppScript : MonoBehaviour {
 		}
 	}
 
+	// The Purchaser beside it has started the store by now (its Start runs first).
+	void Start(){
+		RefreshPrice();
+	}
+
 	public void Toggle(){
 		bool open = false;
 		if (transform.localScale.x > 0)

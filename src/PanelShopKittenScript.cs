@@ -36,7 +36,9 @@ public class PanelShopKittenScript : MonoBehaviour {
 	}
 
 	void Start () {
-		AdinCube.Interstitial.Show();
+		// No interstitial once "no_ads" is bought (Purchaser), as AdsManagerScript.ForceShow.
+		if (PlayerPrefs.GetInt("no_ads", 0) == 0)
+			AdinCube.Interstitial.Show();
 	}
 
 	void Update () {

@@ -90,8 +90,8 @@ public class PanelShowPriceScript : MonoBehaviour
 	public void pay()
 	{
 
-		// The wake-up takes the 7 gems it shows, and none at tutorial step 12.
-		if(curr_state == state.wake_up && settings.emerald >= 7)
+		// The wake-up takes the 7 gems it shows, and none during the tutorial's wake-up (step 11, 12 once woken).
+		if(curr_state == state.wake_up && (settings.emerald >= 7 || PlayerPrefs.GetInt("tutorial", 0) == 11))
 		{
 			panelSleep.pay_wake_up();
 			if(PlayerPrefs.GetInt("tutorial", 0) != 12)

@@ -344,9 +344,8 @@ public class TutorialScript : MonoBehaviour
         {
             tweenPanelBot.enabled = false;
 
-            GameSettingsScript.first_kitten.action_sleep();
-
             yield return new WaitForSeconds(time);
+            GameSettingsScript.first_kitten.action_sleep();
             label_bubble.text = LanguageScript.get_string(9);
             spriteInfo.spriteName = "icon_go_sleep";
 

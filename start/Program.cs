@@ -13,6 +13,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string file = args.Length > 0 ? args[0] : null;
+		Scenes.Verbose = true;
 		Launch.Fresh();
 		if (file != null && File.Exists(file))
 			Prefs.Read(File.ReadAllLines(file));
@@ -22,6 +23,7 @@ public static class Program
 			Script.Run(line);
 		Engine.Run(1f);
 		List<string> prefs = Prefs.Lines();
+		Console.WriteLine("PlayerPrefs:");
 		foreach (string pref in prefs)
 			Console.WriteLine(pref);
 		if (file != null)

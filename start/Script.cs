@@ -63,7 +63,8 @@ public static class Script
 		if (go == null)
 			return name + ": not active";
 		UILabel label = go.GetComponent<UILabel>();
-		return name + ": " + (label != null ? label.text : "active");
+		// A panel at scale 0 is a closed one.
+		return name + ": " + (label != null ? label.text : go.transform.localScale.x == 0f ? "closed" : "active");
 	}
 
 	// A button's click reaches the game's scripts on the object that have the method, as the

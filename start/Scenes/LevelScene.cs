@@ -31,8 +31,9 @@ static partial class LevelScene
 		if (uiRoot == null)
 			uiRoot = Make.Obj("UI Root");
 
-		// The camera stands low at the front of the room, looking at it 15 degrees down, as CameraFollowScript rests.
-		Camera cam = Common.MainCamera(new Vector3(1.5f, 0.4f, -7.8f), new Vector3(15, 0, 0));
+		// The camera stands low at the front of the room, looking at it 15 degrees down, as CameraFollowScript rests; at x 3,
+		// where LaserScript aims straight ahead (its reference point (3, 0.4, -8.8) minus the touch on the plane).
+		Camera cam = Common.MainCamera(new Vector3(3, 0.4f, -7.8f), new Vector3(15, 0, 0));
 		mainCamera = cam.gameObject;
 		cameraFollow = mainCamera.AddComponent<CameraFollowScript>();
 		cameraFollow.follow = false;

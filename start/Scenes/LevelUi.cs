@@ -154,7 +154,7 @@ static partial class LevelScene
 		script.tweenPosition.to = new Vector3(0, 150, 0);
 		script.label_new = Label("label_new", script.all);
 
-		GameObject map = Make.Obj("map", script.all);
+		GameObject map = Make.Obj("map", day);
 		script.panelMapDay = map.AddComponent<PanelMapDayScript>();
 		script.panelMapDay.marker = Make.Obj("marker", map).transform;
 		script.panelMapDay.all_days = new Transform[PanelDayScript.MAX_DAY];
@@ -221,16 +221,16 @@ static partial class LevelScene
 			hf.reference_gift[i] = 5;
 	}
 
-	// The in-app panel ("Panel_InApp": prices, the store's Purchaser behind its buttons).
+	// The in-app panel ("Panel_InApp": the store's Purchaser behind its buttons, first so the prices read a started store).
 	static PanelInAppScript InApp()
 	{
 		TweenScale tween = Panel("Panel_InApp");
+		tween.gameObject.AddComponent<CompleteProject.Purchaser>();
 		PanelInAppScript inApp = tween.gameObject.AddComponent<PanelInAppScript>();
 		inApp.all_product_id = new string[] { "50_emeralds", "100_emerald", "200_emerald", "500_emerald", "1000_emerald", "no_ads" };
 		inApp.all_label_price = new UILabel[inApp.all_product_id.Length];
 		for (int i = 0; i < inApp.all_product_id.Length; i++)
 			inApp.all_label_price[i] = Label("label_price_" + inApp.all_product_id[i], tween.gameObject);
-		tween.gameObject.AddComponent<CompleteProject.Purchaser>();
 		return inApp;
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 // "woll": the keep-up ball game. A touch on the ball (layer 8, WollScript) scores and flicks it up; the ball
 // hitting the floor ("bot") after more than three touches costs one of three lives, the last one shows the score
-// panel and gold. The game panel (WollPanelGameScript) goes home.
+// panel and gold. The home button (WollPanelGameScript, or the back key) goes home.
 static class WollScene
 {
 	public static void Build()
@@ -21,8 +21,9 @@ static class WollScene
 
 		GameObject root = Make.Obj("UI Root");
 		root.AddComponent<UIRoot>();
-		WollPanelGameScript panelGame = Make.Add<WollPanelGameScript>("Panel_game", root);
-		UISprite tuto = Make.Add<UISprite>("tuto", panelGame.gameObject);
+		GameObject panelGame = Make.Obj("Panel_game", root);
+		Make.Add<WollPanelGameScript>("Button_home", root);
+		UISprite tuto = Make.Add<UISprite>("tuto", panelGame);
 		TweenPosition tutoTween = tuto.gameObject.AddComponent<TweenPosition>();
 		tutoTween.from = new Vector3(0, -100, 0);
 		tutoTween.to = new Vector3(0, 100, 0);
@@ -32,10 +33,10 @@ static class WollScene
 		ball.transform.position = new Vector3(0, 1, -5);
 		ball.gameObject.AddComponent<SphereCollider>();
 		ball.gameObject.AddComponent<Rigidbody>();
-		ball.label_score = Make.Add<UILabel>("label_score", panelGame.gameObject);
-		ball.label_life = Make.Add<UILabel>("label_life", panelGame.gameObject);
+		ball.label_score = Make.Add<UILabel>("label_score", panelGame);
+		ball.label_life = Make.Add<UILabel>("label_life", panelGame);
 		ball.panel_score = RunScene.Score(root);
-		ball.panel_game_go = panelGame.gameObject;
+		ball.panel_game_go = panelGame;
 		ball.sprite_tuto = tuto;
 	}
 }
