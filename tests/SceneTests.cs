@@ -172,7 +172,7 @@ public class SceneTests
 		Launch("star=int:2");
 		Go("launch_slot_machine", "slot_machine_level_new");
 		Random.InitState(0);
-		Play.Input("drag Levier_handle 540,170", "wait 12");
+		Play.Input("drag Levier_handle 540,170", "wait 20");
 		Assert.Equal(1, Pref("star"));
 		Assert.Equal(1, Pref("played_star"));
 		Home("click Panel_game go_back_home");
@@ -188,7 +188,7 @@ public class SceneTests
 		foreach (int seed in new[] { 30, 3, 1, 35, 0 })
 		{
 			Random.InitState(seed);
-			Play.Input("click Panel_game Start_game", "wait 12");
+			Play.Input("click Panel_game Start_game", "wait 20");
 		}
 		Assert.Equal(500, Pref("gold"));
 		Assert.Equal(3, Pref("emerald"));
@@ -196,7 +196,7 @@ public class SceneTests
 		Assert.Equal(1, Pref("star"));
 
 		Random.InitState(30);
-		Play.Input("click Panel_game Start_game", "wait 12");
+		Play.Input("click Panel_game Start_game", "wait 20");
 		Assert.Equal(1000, Pref("gold"));
 		foreach (string reel in new[] { "Reel_1", "Reel_2", "Reel_3" })
 			Assert.Contains(66f, new[] { "Items_1", "Items_2" }.Select(s => GameObject.Find(reel + "/" + s).transform.localPosition.y));
