@@ -6,20 +6,6 @@ using Xunit;
 public class GameTests
 {
 	// A kitten chosen and the tutorial done, so the bottom panel's game buttons run at once.
-	static readonly string[] Room = { "select_kitten=int:1", "kitten_count=int:1", "my_kittens0=int:0", "tutorial=int:15" };
-
-	static void Launch(params string[] prefs)
-	{
-		Play.Launch(Room.Concat(prefs).ToArray());
-		Play.Input("wait 1");
-	}
-
-	static bool Open(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		return go != null && go.transform.localScale.x > 0;
-	}
-
 	static void Kibble(int scores, int misses)
 	{
 		for (int i = 0; i < scores; i++)
@@ -57,7 +43,7 @@ public class GameTests
 	[Fact]
 	public void KibbleGame_TwelveInTheBowl_ThreeStars_ThenTheKittenEats()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_eat", "wait 5");
 		Kibble(12, 0);
 		Assert.Equal("12/12", Script.Show("label_score").Split(": ")[1]);
@@ -72,7 +58,7 @@ public class GameTests
 	[Fact]
 	public void KibbleGame_StarsAtThreeSixNine_ShortScoreOpensTheTimer_BuyTwoMore_ThenItEnds()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_eat", "wait 5");
 		Kibble(4, 8);
 		Assert.Equal("star_full", GameObject.Find("Panel_foodgame/inside/star_0").GetComponent<UISprite>().spriteName);
@@ -91,7 +77,7 @@ public class GameTests
 	[Fact]
 	public void LitterGame_FiveTaps_FullBar_ThreeStars_ThenTheKittenUsesTheLitter()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_poop_game", "wait 8");
 		for (int i = 0; i < 5; i++)
 			Play.Input("click Poop_game tap");
@@ -107,7 +93,7 @@ public class GameTests
 	[Fact]
 	public void LitterGame_ThreeTaps_TwoStars_TheBarDrainsAndEndsTheGame()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_poop_game", "wait 8", "click Poop_game tap", "click Poop_game tap", "click Poop_game tap", "wait 0.1");
 		Assert.Equal(2, PlayerPrefs.GetInt("star"));
 		Play.Input("wait 3");
@@ -120,7 +106,7 @@ public class GameTests
 	[Fact]
 	public void CatTreeGame_HitsFillTheBar_ThreeStars_GoldLeftForTheHighFive()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_griffoir", "wait 8");
 		TapDots(60);
 		Assert.Equal(3, PlayerPrefs.GetInt("star"));
@@ -133,7 +119,7 @@ public class GameTests
 	[Fact]
 	public void CatTreeGame_AfterTheFirstStar_ThreeMissesLoseTheHearts_AndEndIt()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_griffoir", "wait 8");
 		TapDots(30, 11);
 		Assert.Equal(1, PlayerPrefs.GetInt("star"));
@@ -145,7 +131,7 @@ public class GameTests
 	[Fact]
 	public void LaserGame_TheLaserAimsAtTheFloor_PinsKnocked_ThreeStars()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot launch_laser_game", "tap 400,300", "wait 0.5");
 		Vector3 point = GameObject.Find("laser_point").transform.position;
 		Assert.InRange(point.z, -4f, 2f);
@@ -164,7 +150,7 @@ public class GameTests
 	[Fact]
 	public void LaserGame_TheClockEndsIt_WithTheStarsEarned()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot launch_laser_game", "tap 400,300", "wait 0.5");
 		KnockPins(9);
 		Assert.Equal(1, PlayerPrefs.GetInt("star"));
@@ -181,7 +167,7 @@ public class GameTests
 	[Fact]
 	public void WoolGame_CansDownBringTheNextLevel_BallsOut_TheTimerEndsIt()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot launch_wool_game", "click Wool_game cast", "wait 1");
 		Assert.Equal(KittenControllerScript.state.play_wool, GameSettingsScript.first_kitten.curr_state);
 		Play.Input("collide can_0_0 wool_ground", "collide can_0_1 wool_ground", "collide can_0_2 wool_ground", "wait 1");
@@ -200,7 +186,7 @@ public class GameTests
 	[Fact]
 	public void WoolGame_BackButton_LeavesTheGame()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot launch_wool_game", "click Wool_game cast", "wait 1", "click Wool_game button_back", "wait 1");
 		Assert.Null(GameObject.Find("Panel_wool"));
 		Assert.Null(GameObject.Find("wool_ground"));
@@ -212,14 +198,14 @@ public class GameTests
 	[Fact]
 	public void Games_NoUsesLeft_ShowTheEmptyNotice_AndDoNotStart()
 	{
-		Launch("nbr_food=int:0", "nbr_poop=int:0", "nbr_laser=int:0", "nbr_wool=int:0");
+		Play.Room("nbr_food=int:0", "nbr_poop=int:0", "nbr_laser=int:0", "nbr_wool=int:0");
 		foreach (string game in new[] { "ask_pet_eat", "ask_pet_poop_game", "launch_laser_game", "launch_wool_game" })
 		{
 			Play.Input("click Panel_bot " + game);
-			Assert.True(Open("Panel_empty"), game);
+			Assert.True(Play.Open("Panel_empty"), game);
 			Assert.NotEqual("", Script.Show("label_empty").Split(": ")[1]);
 			Play.Input("click Panel_bot close_empty_panel");
-			Assert.False(Open("Panel_empty"));
+			Assert.False(Play.Open("Panel_empty"));
 			Assert.NotNull(GameObject.Find("Panel_bot"));
 		}
 		Assert.Equal(0, PlayerPrefs.GetInt("nbr_food") + PlayerPrefs.GetInt("nbr_poop") + PlayerPrefs.GetInt("nbr_laser") + PlayerPrefs.GetInt("nbr_wool"));
@@ -248,7 +234,7 @@ public class GameTests
 	[Fact]
 	public void Task_DoneByAGame_Collected_TenGold_AndTheNextTask()
 	{
-		Launch("task_1=int:9");
+		Play.Room("task_1=int:9");
 		KibbleTask();
 		CollectFirstTask();
 		Assert.Equal("10", Script.Show("Panel_top/label_gold").Split(": ")[1]);
@@ -257,7 +243,7 @@ public class GameTests
 	[Fact]
 	public void Task_AfterAReturnHome_StillDoneAndCollected()
 	{
-		Launch("task_1=int:9");
+		Play.Room("task_1=int:9");
 		Play.Input("click Panel_bot launch_shop_items", "wait 3", "click Panel_shop go_home", "wait 3");
 		Assert.Equal("level", Application.loadedLevelName);
 		KibbleTask();
@@ -287,7 +273,7 @@ public class GameTests
 	[Fact]
 	public void Achievement_EarnedByAGesture_RaisesTheBadge_RedeemedForEmeralds()
 	{
-		Launch();
+		Play.Room();
 		CallTheKitten();
 		Play.Input("tap 100,100", "wait 0.5");
 		OneHFScript row = Achievement(HFScript.list_hf.look_finger);
@@ -303,7 +289,7 @@ public class GameTests
 	[Fact]
 	public void Achievement_EarnedOnce_RedeemedOnce_AfterAReturnHome_AndARelaunch()
 	{
-		Launch("hf_info29=int:1");
+		Play.Room("hf_info29=int:1");
 		Play.Input("click Panel_bot launch_shop_items", "wait 3", "click Panel_shop go_home", "wait 3");
 		OneHFScript row = Achievement(HFScript.list_hf.look_finger);
 		Assert.True(row.button_take.activeSelf);

@@ -10,19 +10,6 @@ using Xunit;
 // panels and leaving the room, each from the room ("level") of a player who has a kitten.
 public class MoneyTests
 {
-	static readonly string[] Room = { "select_kitten=int:1", "tutorial=int:15", "kitten_count=int:1", "my_kittens0=int:0" };
-
-	static void Launch(params string[] prefs)
-	{
-		Play.Launch(Room.Concat(prefs).ToArray());
-		Play.Input("wait 1");
-	}
-
-	static bool Open(string panel)
-	{
-		return GameObject.Find(panel).transform.localScale.x > 0;
-	}
-
 	static int Money(string key)
 	{
 		return PlayerPrefs.GetInt(key);
@@ -32,9 +19,9 @@ public class MoneyTests
 	[Fact]
 	public void Settings_MuteAndRateLink()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_settings Toggle", "click Panel_settings ChangeSound", "click Panel_settings Rate");
-		Assert.True(Open("Panel_settings"));
+		Assert.True(Play.Open("Panel_settings"));
 		Assert.Equal(0, PlayerPrefs.GetInt("sound_state"));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.NotNull(GameObject.Find("sprite_muted"));
@@ -44,7 +31,7 @@ public class MoneyTests
 	[Fact]
 	public void SavedMute_AppliedAtLaunch_UnmuteSaved()
 	{
-		Launch("sound_state=int:0");
+		Play.Room("sound_state=int:0");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.NotNull(GameObject.Find("sprite_muted"));
 		Play.Input("click Panel_settings ChangeSound");
@@ -56,7 +43,7 @@ public class MoneyTests
 	[Fact]
 	public void PromoCode_GrantedOnce_WrongCodeNothing()
 	{
-		Launch();
+		Play.Room();
 		UILabel code = GameObject.Find("label_promo").GetComponent<UILabel>();
 		code.text = "Fenrevio"; // the player's typing
 		Play.Input("click Panel_settings Check_promo_code", "click Panel_settings Check_promo_code");
@@ -72,7 +59,7 @@ public class MoneyTests
 	[Fact]
 	public void FortuneWheel_SpinGivesThePrizeShown()
 	{
-		Launch("star=int:6");
+		Play.Room("star=int:6");
 		Play.Input("click Panel_fortun Toggle_panel", "click Panel_fortun Go", "click Panel_fortun Go");
 		Assert.Equal(1, Money("star"));
 		Play.Input("wait 7");
@@ -88,25 +75,25 @@ public class MoneyTests
 	[Fact]
 	public void Wheel_NoStarsNotice_StarsCostFifteenEmeralds()
 	{
-		Launch("star=int:4", "emerald=int:29");
+		Play.Room("star=int:4", "emerald=int:29");
 		Play.Input("click Panel_fortun Go");
-		Assert.True(Open("Panel_no_stars"));
+		Assert.True(Play.Open("Panel_no_stars"));
 		Assert.Equal(4, Money("star"));
 		Play.Input("click Panel_fortun Buy");
 		Assert.Equal(54, Money("star"));
 		Assert.Equal(14, Money("emerald"));
 		Play.Input("click Panel_fortun Buy");
 		Assert.Equal(54, Money("star"));
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 	}
 
 	// Job 22.
 	[Fact]
 	public void GoldPack_FromTheBottomMenu()
 	{
-		Launch("emerald=int:20");
+		Play.Room("emerald=int:20");
 		Play.Input("click Panel_bot in_app_panel_gold_toggle", "click Panel_golds buy_500");
-		Assert.True(Open("Panel_golds"));
+		Assert.True(Play.Open("Panel_golds"));
 		Assert.Equal(500, Money("gold"));
 		Assert.Equal(5, Money("emerald"));
 	}
@@ -114,7 +101,7 @@ public class MoneyTests
 	[Fact]
 	public void GoldPacks_Prices_ShortOpensInApp()
 	{
-		Launch("emerald=int:555");
+		Play.Room("emerald=int:555");
 		Play.Input("click Panel_golds buy_500", "click Panel_golds buy_1400", "click Panel_golds buy_2500");
 		Assert.Equal(555 - 15 - 30 - 60, Money("emerald"));
 		Assert.Equal(500 + 1400 + 2500, Money("gold"));
@@ -123,7 +110,7 @@ public class MoneyTests
 		Assert.Equal(4400 + 6500 + 14000, Money("gold"));
 		Play.Input("click Panel_golds buy_500");
 		Assert.Equal(24900, Money("gold"));
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Assert.Equal("$0.99", GameObject.Find("label_price_50_emeralds").GetComponent<UILabel>().text);
 	}
 
@@ -131,9 +118,9 @@ public class MoneyTests
 	[Fact]
 	public void InApp_PurchaseLeftUnpaid_CreditsNothing()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot in_app_panel_toggle", "click Panel_InApp BuyConsumable 50_emeralds", "wait 1");
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Assert.Equal("$0.99", GameObject.Find("label_price_no_ads").GetComponent<UILabel>().text);
 		Assert.Equal(new[] { "50_emeralds" }, UnityPurchasing.PurchasesStarted);
 		Assert.Equal(0, Money("emerald"));
@@ -143,7 +130,7 @@ public class MoneyTests
 	[Fact]
 	public void InApp_PurchaseCompletedByTest_CreditsItsProductOnce()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_InApp BuyConsumable 100_emerald");
 		UnityPurchasing.CompleteForTest("100_emerald");
 		Play.Input("wait 1");
@@ -159,7 +146,7 @@ public class MoneyTests
 	[Fact]
 	public void InApp_StoreMessage_CreditsThePack()
 	{
-		Launch();
+		Play.Room();
 		GameObject.Find("ValidInApp").SendMessage("Add_item", "500_emerald");
 		Assert.Equal(650, Money("emerald"));
 		Assert.Equal("650", GameObject.Find("label_emerald").GetComponent<UILabel>().text);
@@ -169,11 +156,11 @@ public class MoneyTests
 	[Fact]
 	public void Ads_InterstitialAndRewarded()
 	{
-		Launch();
+		Play.Room();
 		Play.Input("click Panel_bot ask_pet_eat", "wait 1", "click MiniGames Buy_croquette");
 		Assert.Equal(1, AdinCube.Interstitial.Shows);
 		Play.Input("tap rewarded_gift");
-		Assert.True(Open("Panel_rewarded"));
+		Assert.True(Play.Open("Panel_rewarded"));
 		Play.Input("click rewarded_gift AskRewarded");
 		Assert.Equal(1, AdinCube.Rewarded.Shows);
 	}
@@ -181,14 +168,14 @@ public class MoneyTests
 	[Fact]
 	public void NoAdsPurchase_StopsInterstitials()
 	{
-		Launch();
+		Play.Room();
 		UnityPurchasing.CompleteForTest("no_ads");
 		Assert.Equal(1, PlayerPrefs.GetInt("no_ads"));
 		Play.Input("click Panel_bot ask_pet_eat", "wait 1", "click MiniGames Buy_croquette");
 		Assert.Equal(0, AdinCube.Interstitial.Shows);
 		foreach (string shop in new[] { "shop_items", "shop_kitten" })
 		{
-			Launch("no_ads=int:1");
+			Play.Room("no_ads=int:1");
 			Play.Input("click Panel_bot launch_" + shop, "wait 2");
 			Assert.Equal(shop, Application.loadedLevelName);
 			Assert.Equal(0, AdinCube.Interstitial.Shows);
@@ -199,10 +186,10 @@ public class MoneyTests
 	[Fact]
 	public void Promotion_OfferedWithCountdown()
 	{
-		Launch("emerald=int:0");
+		Play.Room("emerald=int:0");
 		Play.Input("wait 10", "click Panel_bot launch_shop", "wait 2", "click Panel_shop go_back_home", "wait 2");
 		Assert.Equal("level", Application.loadedLevelName);
-		Assert.True(Open("Panel_promotion"));
+		Assert.True(Play.Open("Panel_promotion"));
 		Assert.Matches("^9:[45]\\d$", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);
 		Assert.Equal(DateTime.Today.Day, PlayerPrefs.GetInt("lastPromoDay"));
 		Assert.InRange(PlayerPrefs.GetFloat("rest"), 590f, 600f);
@@ -213,13 +200,13 @@ public class MoneyTests
 	[Fact]
 	public void Promotion_OncePerDay_CountdownResumes()
 	{
-		Launch("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:300");
+		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:300");
 		Assert.Matches("^4:5\\d$", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);
 		Play.Input("wait 10", "click Panel_bot launch_shop", "wait 2", "click Panel_shop go_back_home", "wait 2");
-		Assert.False(Open("Panel_promotion"));
+		Assert.False(Play.Open("Panel_promotion"));
 		Assert.NotNull(GameObject.Find("Panel_top/button_promo"));
 		Assert.InRange(PlayerPrefs.GetFloat("rest"), 280f, 290f);
-		Launch("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:1");
+		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:1");
 		Play.Input("wait 2");
 		Assert.Null(GameObject.Find("Panel_top/button_promo"));
 		Assert.Equal(0f, PlayerPrefs.GetFloat("rest"));
@@ -229,7 +216,7 @@ public class MoneyTests
 	[Fact]
 	public void Reminders_ScheduledAtLaunch()
 	{
-		Launch();
+		Play.Room();
 		Assert.Equal(new[] { 0.25, 1, 7, 21 }, NotificationManager.Scheduled.Select(n => n.delay.TotalDays));
 		Assert.All(NotificationManager.Scheduled, n => Assert.Equal("Meow", n.title));
 	}
@@ -237,7 +224,7 @@ public class MoneyTests
 	[Fact]
 	public void Reminders_NoneWhenNotifZero()
 	{
-		Launch("notif=int:0");
+		Play.Room("notif=int:0");
 		Assert.Empty(NotificationManager.Scheduled);
 	}
 
@@ -245,7 +232,7 @@ public class MoneyTests
 	[Fact]
 	public void Facebook_InitAndPauseResume()
 	{
-		Launch();
+		Play.Room();
 		Assert.True(FB.IsInitialized);
 		Assert.Equal(1, FB.ActivateAppCount);
 		FB.HideUnity(false);
@@ -260,18 +247,18 @@ public class MoneyTests
 	[Fact]
 	public void Panels_OpenCloseQuitAndFightKub()
 	{
-		Launch();
+		Play.Room();
 		Assert.Null(GameObject.Find("Panel_top/remove_ads"));
 		Play.Input("click Panel_hf Toggle_panel", "click Panel_bot in_app_panel_toggle");
-		Assert.False(Open("Panel_hf"));
-		Assert.True(Open("Panel_InApp"));
+		Assert.False(Play.Open("Panel_hf"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Play.Input("click Panel_bot in_app_panel_gold_toggle", "click Panel_tiger Toggle");
-		Assert.False(Open("Panel_InApp"));
-		Assert.True(Open("Panel_golds") && Open("Panel_tiger"));
+		Assert.False(Play.Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_golds") && Play.Open("Panel_tiger"));
 		Play.Input("key Escape");
-		Assert.True(Open("Panel_close"));
+		Assert.True(Play.Open("Panel_close"));
 		Play.Input("click Panel_close close_panel");
-		Assert.False(Open("Panel_close"));
+		Assert.False(Play.Open("Panel_close"));
 		Play.Input("click Panel_close close_GAME", "click Panel_fightkub OpenFightKub", "click Panel_fightkub OpenFightKub", "click Panel_screen close_panel");
 		Assert.True(Application.QuitCalled);
 		Assert.Equal(30, Money("emerald"));
@@ -285,7 +272,7 @@ public class MoneyTests
 		foreach (var (button, scene) in new[] { ("launch_shop", "shop"), ("launch_shop_new", "shop_new"), ("launch_shop_items", "shop_items"),
 			("launch_shop_kitten", "shop_kitten"), ("launch_slot_machine", "slot_machine_level_new"), ("launch_bathroom", "bathroom") })
 		{
-			Launch();
+			Play.Room();
 			Play.Input("wait 1", "click Panel_bot " + button, "wait 0.5");
 			Assert.Equal("level", Application.loadedLevelName);
 			Assert.InRange(GUI.color.a, 0.3f, 1f);

@@ -15,6 +15,24 @@ public static class Play
 		global::Launch.Start();
 	}
 
+	// A player past the tutorial with one kitten (type 0), awake, on day 1.
+	public static readonly string[] Adopted = { "select_kitten=int:1", "kitten_count=int:1", "my_kittens0=int:0", "tutorial=int:15" };
+
+	// That player's room, with these PlayerPrefs too, once its scripts have started.
+	public static void Room(params string[] prefs)
+	{
+		Random.InitState(7);
+		Launch(Adopted.Concat(prefs).ToArray());
+		Input("wait 1");
+	}
+
+	// A panel is open once its scale is above 0.
+	public static bool Open(string panel)
+	{
+		GameObject go = GameObject.Find(panel);
+		return go != null && go.transform.localScale.x > 0;
+	}
+
 	public static void Input(params string[] lines)
 	{
 		foreach (string line in lines)

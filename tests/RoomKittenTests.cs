@@ -6,20 +6,9 @@ using Xunit;
 // Issue 5: the room's kitten (jobs 1-7, 13-16, 19, 28) and the rules they rest on.
 public class RoomKittenTests
 {
-	// A player past the tutorial with one kitten (type 0), awake, on day 1.
-	static readonly string[] Adopted = { "select_kitten=int:1", "kitten_count=int:1", "my_kittens0=int:0", "tutorial=int:15" };
-
 	static KittenControllerScript Kitten => GameSettingsScript.first_kitten;
 	static KittenStatsScript Stats => Kitten.GetComponent<KittenStatsScript>();
 	static Animator Anim => Kitten.GetComponent<Animator>();
-	static bool Open(string panel) => GameObject.Find(panel).transform.localScale.x > 0;
-
-	static void Launch(params string[] prefs)
-	{
-		Random.InitState(7);
-		Play.Launch(Adopted.Concat(prefs).ToArray());
-		Play.Input("wait 0.5");
-	}
 
 	// Seconds since the clock origin the sleep is saved in.
 	static int Now => (int)(System.DateTime.UtcNow - new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc)).TotalSeconds;
@@ -56,7 +45,7 @@ public class RoomKittenTests
 	[Fact]
 	public void NameKitten_TheNameIsKeptAndShown()
 	{
-		Launch("tutorial=int:14");
+		Play.Room("tutorial=int:14");
 		Play.Input("wait 2");
 		Assert.NotNull(GameObject.Find("medal_name"));
 		GameObject.Find("label_name").GetComponent<UILabel>().text = "Tom";	// typed by the player
@@ -70,7 +59,7 @@ public class RoomKittenTests
 	[Fact]
 	public void SavedKitten_ComesBackAndLivesOnItsOwn()
 	{
-		Launch("my_kittens0=int:4");
+		Play.Room("my_kittens0=int:4");
 		Assert.Equal("kitten_4", Kitten.GetComponent<KittenCustomizeScript>().kitten_renderer.material.name);
 		Vector3 start = Kitten.transform.position;
 		var states = new HashSet<KittenControllerScript.state>();
@@ -93,7 +82,7 @@ public class RoomKittenTests
 	[Fact]
 	public void CallAndTrain_DoubleTapThenTapsAndSwipes()
 	{
-		Launch();
+		Play.Room();
 		CallKitten();
 		Play.Input("tap 100,100");
 		Assert.Equal(KittenControllerScript.state.idle_sit, Kitten.curr_state);
@@ -110,7 +99,7 @@ public class RoomKittenTests
 	[Fact]
 	public void Pet_HoldPleasesQuickTapsHurt()
 	{
-		Launch();
+		Play.Room();
 		CallKitten();
 		Play.Input("hold kitten(Clone) 5.5");
 		Assert.True(Anim.GetBool("smile"));
@@ -127,7 +116,7 @@ public class RoomKittenTests
 	[Fact]
 	public void HighFive_AfterTheMirror_PawGivesTheBagSwipeGivesTheGold()
 	{
-		Launch("nbr_day=int:10", "gold=int:100");
+		Play.Room("nbr_day=int:10", "gold=int:100");
 		HandleTouchScript.bonus_gold_game = 30;	// the last mini-game's winnings
 		Play.Input("click Panel_bot ask_pet_mirror", "wait 8");
 		Assert.True(Anim.GetBool("high_five") && Anim.GetBool("master_on"));
@@ -142,7 +131,7 @@ public class RoomKittenTests
 	[Fact]
 	public void NeedsBars_ShowTheSelectedKittenInColour()
 	{
-		Launch("my_mood0=int:9000", "my_hunger0=int:6000", "my_poop0=int:4000", "my_fur0=int:1000", "my_sleep0=int:5000");
+		Play.Room("my_mood0=int:9000", "my_hunger0=int:6000", "my_poop0=int:4000", "my_fur0=int:1000", "my_sleep0=int:5000");
 		Play.Input("tap kitten(Clone)/call_collider", "wait 0.5");
 		string[] bars = { "progress_mood", "progress_hunger", "progress_poop", "progress_fur", "progress_sleep" };
 		float[] values = bars.Select(b => GameObject.Find(b).GetComponent<ProgressBarScript>().value).ToArray();
@@ -157,16 +146,16 @@ public class RoomKittenTests
 	[Fact]
 	public void Mirror_LockedBeforeDay10_ThenPlayed()
 	{
-		Launch("nbr_day=int:9");
+		Play.Room("nbr_day=int:9");
 		Play.Input("click Panel_bot ask_pet_mirror");
-		Assert.True(Open("Panel_lock"));
+		Assert.True(Play.Open("Panel_lock"));
 		Assert.Equal("Panel_lock/label_day: Day 10", Script.Show("Panel_lock/label_day"));
 		Assert.NotEqual(KittenControllerScript.state.go_mirror, Kitten.curr_state);
 
 		// Needs stay within 0 and 10000: the mirror's +2000 mood and -1200 hunger stop there.
-		Launch("nbr_day=int:10", "my_mood0=int:9000", "my_hunger0=int:500");
+		Play.Room("nbr_day=int:10", "my_mood0=int:9000", "my_hunger0=int:500");
 		Play.Input("click Panel_bot ask_pet_mirror");
-		Assert.False(Open("Panel_lock"));
+		Assert.False(Play.Open("Panel_lock"));
 		Assert.Equal(KittenControllerScript.state.go_mirror, Kitten.curr_state);
 		Play.Input("wait 12");
 		Assert.Equal(10000, PlayerPrefs.GetInt("my_mood0"));
@@ -176,24 +165,24 @@ public class RoomKittenTests
 	[Fact]
 	public void Sleep_GoesToBed_CountdownKeptAcrossRestart_WakesAfter90Minutes()
 	{
-		Launch();
+		Play.Room();
 		Sleep();
 		Assert.Equal(1, PlayerPrefs.GetInt("sleep0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("dream_run"));
 		Play.Input("click Panel_bot kitten_panel_sleep");
-		Assert.True(Open("Panel_sleep"));
+		Assert.True(Play.Open("Panel_sleep"));
 		Assert.Matches("label_time: (1h 30min 0s|1h 29min 59s)$", Script.Show("Panel_sleep/label_time"));
 
 		// The phone restarts 40 minutes later: still asleep, 50 minutes left.
 		string[] saved = Prefs.Lines().Where(l => !l.StartsWith("startSleep0=")).Append("startSleep0=int:" + (Now - 2400)).ToArray();
-		Launch(saved);
+		Play.Room(saved);
 		Assert.Equal(KittenControllerScript.state.sleep, Kitten.curr_state);
 		Play.Input("tap kitten(Clone)/call_collider");
 		Assert.Matches("label_time: (50min 0s|49min 59s)$", Script.Show("Panel_sleep/label_time"));
 
 		// Again after 91 minutes in all: awake, a new day.
 		saved = Prefs.Lines().Where(l => !l.StartsWith("startSleep0=")).Append("startSleep0=int:" + (Now - 5460)).ToArray();
-		Launch(saved);
+		Play.Room(saved);
 		Assert.Equal(0, PlayerPrefs.GetInt("sleep0"));
 		Assert.NotEqual(KittenControllerScript.state.sleep, Kitten.curr_state);
 		Assert.Equal(2, PlayerPrefs.GetInt("nbr_day"));
@@ -202,10 +191,10 @@ public class RoomKittenTests
 	[Fact]
 	public void NewDay_PaidWakeUp_BannerMapAndUnlocks()
 	{
-		Launch("nbr_day=int:9", "emerald=int:10");
+		Play.Room("nbr_day=int:9", "emerald=int:10");
 		Sleep();
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep wake_up_kitten");
-		Assert.True(Open("Panel_show_price"));
+		Assert.True(Play.Open("Panel_show_price"));
 		Assert.Equal("Panel_show_price/label_price: 7", Script.Show("Panel_show_price/label_price"));
 		Play.Input("click Panel_show_price pay", "wait 0.5");
 		Assert.Equal(3, PlayerPrefs.GetInt("emerald"));
@@ -222,14 +211,14 @@ public class RoomKittenTests
 	[Fact]
 	public void Dreams_FreeOnceASleep_ReplayCostsTwoEmeralds()
 	{
-		Launch("emerald=int:3");
+		Play.Room("emerald=int:3");
 		Sleep();
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_running_game", "wait 1");
 		Assert.Equal("run", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("game0"));
 		Assert.Equal(3, PlayerPrefs.GetInt("emerald"));
 
-		Launch(Prefs.Lines().ToArray());
+		Play.Room(Prefs.Lines().ToArray());
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_running_game");
 		Assert.Equal("level", Application.loadedLevelName);
 		Assert.Equal("Panel_show_price/label_price: 2", Script.Show("Panel_show_price/label_price"));
@@ -241,7 +230,7 @@ public class RoomKittenTests
 	[Fact]
 	public void EmeraldGift_TapGivesOneEmerald()
 	{
-		Launch("emerald=int:4");
+		Play.Room("emerald=int:4");
 		EmeraldGiftScript.Create_emerald(new Vector3(1.2f, -0.5f, -6));
 		Play.Input("tap emerald_gift", "tap emerald_gift");
 		Assert.Equal(5, PlayerPrefs.GetInt("emerald"));
@@ -252,7 +241,7 @@ public class RoomKittenTests
 	[Fact]
 	public void Camera_FollowsTheKitten_PinchAndWheelZoom()
 	{
-		Launch();
+		Play.Room();
 		Camera cam = Camera.main;
 		Play.Input("tap kitten(Clone)/call_collider", "wait 2");
 		Assert.True(cam.GetComponent<CameraFollowScript>().follow);
@@ -277,14 +266,14 @@ public class RoomKittenTests
 	[Fact]
 	public void Tutorial_StepsAdvanceInOrder()
 	{
-		Launch("tutorial=int:2");
+		Play.Room("tutorial=int:2");
 		Play.Input("wait 8");
 		Assert.Equal(3, PlayerPrefs.GetInt("tutorial"));	// step 2 moves on by itself
 		Play.Input("click _Tutorial show_needs", "click _Tutorial valid_step 5");
 		Assert.Equal(3, PlayerPrefs.GetInt("tutorial"));	// only the current step counts
 
 		// Saved on the picture step: the kitten goes to bed, then the zoom step.
-		Launch("tutorial=int:7");
+		Play.Room("tutorial=int:7");
 		Play.Input("wait 2");
 		Assert.Equal(9, PlayerPrefs.GetInt("tutorial"));
 		Assert.Equal(KittenControllerScript.state.go_sleep, Kitten.curr_state);
@@ -294,14 +283,14 @@ public class RoomKittenTests
 	[Fact]
 	public void WakeUpPrice_SevenEmeralds_FreeInTheTutorial_ShortGoesToTheStore()
 	{
-		Launch("emerald=int:6");
+		Play.Room("emerald=int:6");
 		Sleep();
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep wake_up_kitten", "click Panel_show_price pay");
 		Assert.Equal(6, PlayerPrefs.GetInt("emerald"));
 		Assert.Equal(KittenControllerScript.state.sleep, Kitten.curr_state);
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 
-		Launch("tutorial=int:11", "sleep0=int:1", "startSleep0=int:" + Now);
+		Play.Room("tutorial=int:11", "sleep0=int:1", "startSleep0=int:" + Now);
 		Play.Input("wait 2", "click Panel_bot kitten_panel_sleep", "click Panel_sleep wake_up_kitten");
 		Assert.Equal("Panel_show_price/label_price: 0", Script.Show("Panel_show_price/label_price"));
 		Play.Input("click Panel_show_price pay");
@@ -313,7 +302,7 @@ public class RoomKittenTests
 	[Fact]
 	public void Days_ClampAt40_MapOnLastSpot()
 	{
-		Launch("nbr_day=int:40", "sleep0=int:1", "startSleep0=int:" + (Now - 6000));
+		Play.Room("nbr_day=int:40", "sleep0=int:1", "startSleep0=int:" + (Now - 6000));
 		Play.Input("wait 1");
 		Assert.Equal(40, PlayerPrefs.GetInt("nbr_day"));
 		Assert.Equal("Panel_top/label_day: Day 40", Script.Show("Panel_top/label_day"));

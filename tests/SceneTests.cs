@@ -6,15 +6,6 @@ using Xunit;
 public class SceneTests
 {
 	// A player past the tutorial with one kitten (type 0), awake, on day 1.
-	static readonly string[] Adopted = { "select_kitten=int:1", "kitten_count=int:1", "my_kittens0=int:0", "tutorial=int:15" };
-
-	static void Launch(params string[] prefs)
-	{
-		Random.InitState(7);
-		Play.Launch(Adopted.Concat(prefs).ToArray());
-		Play.Input("wait 1");
-	}
-
 	// The room's button, then the scene it fades to.
 	static void Go(string button, string scene)
 	{
@@ -35,7 +26,6 @@ public class SceneTests
 		Assert.Equal("level", Application.loadedLevelName);
 	}
 
-	static bool Open(string panel) => GameObject.Find(panel).transform.localScale.x > 0;
 	static bool Active(string name) => GameObject.Find(name) != null;
 	static int Pref(string key) => PlayerPrefs.GetInt(key);
 	static string Show(string name) => Script.Show(name).Substring(name.Length + 2);
@@ -43,7 +33,7 @@ public class SceneTests
 	[Fact]
 	public void AccessoryShop_BuyHat_SavedAndWornInTheRoom()
 	{
-		Launch("gold=int:1000", "nbr_day=int:3");
+		Play.Room("gold=int:1000", "nbr_day=int:3");
 		Go("launch_shop", "shop");
 		Play.Input("click shop_item_6 send_info");
 		Assert.True(Active("kitten/stuff/stuff_6"));
@@ -60,7 +50,7 @@ public class SceneTests
 	[Fact]
 	public void AccessoryShop_DayLocksAndPrices()
 	{
-		Launch("gold=int:100", "emerald=int:20", "nbr_day=int:3");
+		Play.Room("gold=int:100", "emerald=int:20", "nbr_day=int:3");
 		Go("launch_shop", "shop");
 		Play.Input("click shop_item_8 send_info");
 		Assert.Equal("Day 6", Show("Label_day"));
@@ -72,7 +62,7 @@ public class SceneTests
 		Assert.Equal("gold_piece", GameObject.Find("Sprite_money").GetComponent<UISprite>().spriteName);
 		Play.Input("click Panel_shop buy");
 		Assert.Equal(100, Pref("gold"));
-		Assert.True(Open("Panel_InApp_gold"));
+		Assert.True(Play.Open("Panel_InApp_gold"));
 
 		Play.Input("click shop_item_10 send_info");
 		Assert.Equal("15", Show("Label_price"));
@@ -85,7 +75,7 @@ public class SceneTests
 	[Fact]
 	public void OwnedAccessory_KeptWornTakenOffAndFree()
 	{
-		Launch("gold=int:1000", "all_stuff_7=int:1", "stuff_head_0=int:7", "nbr_day=int:5");
+		Play.Room("gold=int:1000", "all_stuff_7=int:1", "stuff_head_0=int:7", "nbr_day=int:5");
 		Assert.True(Active("kitten(Clone)/stuff/stuff_7"));
 		Go("launch_shop_new", "shop_new");
 		Assert.True(Active("kitten/stuff/stuff_7"));
@@ -103,7 +93,7 @@ public class SceneTests
 	[Fact]
 	public void ItemShop_BuyKibble_BecomesActive()
 	{
-		Launch("gold=int:400", "nbr_day=int:3");
+		Play.Room("gold=int:400", "nbr_day=int:3");
 		Go("launch_shop_items", "shop_items");
 		Play.Input("click Panel_shop active_eat", "click item_button_7 click");
 		Assert.Equal("300", Show("Label_price"));
@@ -120,7 +110,7 @@ public class SceneTests
 	[Fact]
 	public void ItemShop_DayLocksAndShortMoney()
 	{
-		Launch("gold=int:50", "nbr_day=int:5");
+		Play.Room("gold=int:50", "nbr_day=int:5");
 		Go("launch_shop_items", "shop_items");
 		Play.Input("click item_button_2 click");
 		Assert.Equal("Day 6", Show("Label_day"));
@@ -131,17 +121,17 @@ public class SceneTests
 		Assert.False(Active("Button_day"));
 
 		Play.Input("click item_button_0 click", "click Panel_shop buy_item");
-		Assert.True(Open("Panel_InApp_gold"));
+		Assert.True(Play.Open("Panel_InApp_gold"));
 		Play.Input("click item_button_13 click", "click Panel_shop buy_item");
 		Assert.Equal("gemmes", GameObject.Find("Sprite_money").GetComponent<UISprite>().spriteName);
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Assert.Equal(50, Pref("gold"));
 	}
 
 	[Fact]
 	public void KittenShop_BuySecondKitten_ItLivesInTheRoom()
 	{
-		Launch("emerald=int:150");
+		Play.Room("emerald=int:150");
 		Go("launch_shop_kitten", "shop_kitten");
 		Play.Input("click Panel_shop_kitten Go_right", "click Panel_shop_kitten Go_right", "click Panel_shop_kitten buy");
 		Assert.Equal(50, Pref("emerald"));
@@ -155,13 +145,13 @@ public class SceneTests
 	[Fact]
 	public void SecondKitten_OnlyOnce_AndShortEmeraldsOpenTheStore()
 	{
-		Launch("emerald=int:99");
+		Play.Room("emerald=int:99");
 		Go("launch_shop_kitten", "shop_kitten");
 		Play.Input("click Panel_shop_kitten buy");
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Assert.Equal(1, Pref("kitten_count"));
 
-		Launch("emerald=int:500", "kitten_count=int:2", "my_kittens1=int:3");
+		Play.Room("emerald=int:500", "kitten_count=int:2", "my_kittens1=int:3");
 		Go("launch_shop_kitten", "shop_kitten");
 		Assert.False(Active("Buy"));
 	}
@@ -169,7 +159,7 @@ public class SceneTests
 	[Fact]
 	public void SlotMachine_PullTheLever_SpinsForOneStar()
 	{
-		Launch("star=int:2");
+		Play.Room("star=int:2");
 		Go("launch_slot_machine", "slot_machine_level_new");
 		Random.InitState(0);
 		Play.Input("drag Levier_handle 540,170", "wait 20");
@@ -181,7 +171,7 @@ public class SceneTests
 	[Fact]
 	public void SlotMachine_ReelsPrizes_AndNoStarsOpenTheBuyPanel()
 	{
-		Launch("star=int:5");
+		Play.Room("star=int:5");
 		Go("launch_slot_machine", "slot_machine_level_new");
 		// Seeds giving: three gold bags (500 gold), three emeralds (3), three tokens (a star back),
 		// three bowls (kibble 8), a losing line.
@@ -200,15 +190,15 @@ public class SceneTests
 		Assert.Equal(1000, Pref("gold"));
 		foreach (string reel in new[] { "Reel_1", "Reel_2", "Reel_3" })
 			Assert.Contains(66f, new[] { "Items_1", "Items_2" }.Select(s => GameObject.Find(reel + "/" + s).transform.localPosition.y));
-		Assert.False(Open("Panel_buy"));
+		Assert.False(Play.Open("Panel_buy"));
 		Play.Input("click Panel_game Start_game");
-		Assert.True(Open("Panel_buy"));
+		Assert.True(Play.Open("Panel_buy"));
 	}
 
 	[Fact]
 	public void Bathroom_WaterOnEverySoap_FurUpShineAndShake()
 	{
-		Launch("my_fur0=int:1000");
+		Play.Room("my_fur0=int:1000");
 		Go("launch_bathroom", "bathroom");
 		for (int i = 0; i < 80; i++)
 			Play.Input("collide water soap_" + i);
@@ -224,7 +214,7 @@ public class SceneTests
 	[Fact]
 	public void RunDream_WallEndsIt_ScoreAndGoldPaid()
 	{
-		Launch("tuto_run=int:1", "gold=int:10");
+		Play.Room("tuto_run=int:1", "gold=int:10");
 		Dream("launch_running_game", "run");
 		Play.Input("wait 1");
 		for (int i = 0; i < 9; i++)
@@ -241,7 +231,7 @@ public class SceneTests
 	[Fact]
 	public void Run_TutorialLanesJumpSlideAndWall()
 	{
-		Launch();
+		Play.Room();
 		Engine.Load("run");
 		Play.Input("wait 0.5", "trigger tuto_left kitten");
 		Assert.Equal(0.1f, Time.timeScale);
@@ -269,7 +259,7 @@ public class SceneTests
 	[Fact]
 	public void SnowDream_BellsScore_TheFallEndsIt_GoldPaid()
 	{
-		Launch();
+		Play.Room();
 		Dream("launch_jump_snow", "jump_snow");
 		Play.Input("tap 400,300");
 		for (int i = 0; i < 7; i++)
@@ -286,7 +276,7 @@ public class SceneTests
 	[Fact]
 	public void Bells_LowFallStartsOver()
 	{
-		Launch();
+		Play.Room();
 		Engine.Load("jump_snow");
 		Play.Input("wait 0.5", "tap 400,300");
 		for (int i = 0; i < 3; i++)
@@ -305,7 +295,7 @@ public class SceneTests
 	[Fact]
 	public void Dreams_RetryCostsTwoEmeralds()
 	{
-		Launch("tuto_run=int:1", "emerald=int:3");
+		Play.Room("tuto_run=int:1", "emerald=int:3");
 		Engine.Load("run");
 		Play.Input("wait 0.5", "trigger kitten wall(Clone)", "wait 1.5", "click kitten reset", "wait 0.5");
 		Assert.Equal(1, Pref("emerald"));
@@ -314,14 +304,14 @@ public class SceneTests
 
 		Engine.Load("jump_snow");
 		Play.Input("wait 0.5", "click kitten reset_game");
-		Assert.True(Open("Panel_InApp"));
+		Assert.True(Play.Open("Panel_InApp"));
 		Assert.Equal(1, Pref("emerald"));
 	}
 
 	[Fact]
 	public void KeepUpBall_ThreeLivesThenScoreAndGold()
 	{
-		Launch("gold=int:1");
+		Play.Room("gold=int:1");
 		Engine.Load("woll");
 		for (int life = 0; life < 3; life++)
 			Play.Input("tap woll", "tap woll", "tap woll", "tap woll", "tap woll", "collide woll bot");
@@ -335,7 +325,7 @@ public class SceneTests
 	[Fact]
 	public void KeepUpBall_ThreeTouchesOrFewer_NoLifeLost()
 	{
-		Launch();
+		Play.Room();
 		Engine.Load("woll");
 		Play.Input("tap woll", "tap woll", "tap woll");
 		Assert.Equal("Score : 3", Show("label_score"));
@@ -350,7 +340,7 @@ public class SceneTests
 	public void LoadingScreen_ShowsProgress_LoadsTheRoom()
 	{
 		global::Launch.Fresh();
-		Prefs.Read(Adopted);
+		Prefs.Read(Play.Adopted);
 		Engine.Load("loading");
 		UISlider slider = GameObject.Find("Slider_loading").GetComponent<UISlider>();
 		slider.value = 0.5f;

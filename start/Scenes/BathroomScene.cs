@@ -14,10 +14,9 @@ static class BathroomScene
 		KittenCustomizeScript kitten = Common.Kitten("kitten");
 		kitten.transform.position = new Vector3(0, 0, -6);
 		KittenStatsScript stats = kitten.gameObject.AddComponent<KittenStatsScript>();
-		GameObject soaps = Make.Obj("soaps", kitten.gameObject);
 		for (int i = 0; i < 80; i++)
 		{
-			GameObject soap = Make.Obj("soap_" + i, soaps, 15);
+			GameObject soap = Make.Obj("soap_" + i, kitten.gameObject, 15);
 			soap.transform.localPosition = new Vector3((i % 10 - 4.5f) * 0.1f, (i / 10) * 0.1f, -0.3f);
 			soap.AddComponent<SphereCollider>();
 			soap.AddComponent<SoapScript>();
@@ -34,30 +33,13 @@ static class BathroomScene
 
 		// UI: the "clean" banner (comes down from above the screen) and the way home.
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		water.tween_clean = Make.Add<TweenPosition>("Panel_clean", root);
 		water.tween_clean.from = new Vector3(0, 600, 0);
 		water.tween_clean.to = new Vector3(0, 200, 0);
 		water.tween_clean.transform.localPosition = water.tween_clean.from;
 		Make.Add<WollPanelGameScript>("Button_home", root);
 
-		// The emerald gift (layer 22, tag "emerald_gift") off screen until the shake drops it in front of the kitten.
-		GameObject gift = Make.Obj("emerald_gift", null, 22, "emerald_gift");
-		gift.transform.position = new Vector3(-9, 0, -17);
-		gift.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-		gift.AddComponent<Rigidbody>();
-		EmeraldGiftScript emerald = gift.AddComponent<EmeraldGiftScript>();
-		emerald.obj = Make.Obj("emerald", gift);
-		emerald.particles = Make.Add<ParticleSystem>("emerald_particles", gift);
-		emerald.particles_shining = Make.Add<ParticleSystem>("emerald_shining", gift);
-		emerald.clip = new AudioClip { name = "emerald" };
-		GameObject text = Make.Obj("emerald_text");
-		text.transform.position = new Vector3(0, 0.7f, -7.5f);
-		text.AddComponent<UILabel>();
-		TweenPosition rise = text.AddComponent<TweenPosition>();
-		rise.from = text.transform.position;
-		rise.to = rise.from + new Vector3(0, 0.5f, 0);
-		emerald.goldtext = text.AddComponent<GoldTextScript>();
-		text.SetActive(false);
+		// The emerald gift, off screen until the shake drops it in front of the kitten.
+		Common.EmeraldGift(new Vector3(0, 0.7f, -7.5f));
 	}
 }

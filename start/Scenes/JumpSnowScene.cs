@@ -14,16 +14,12 @@ static class JumpSnowScene
 		GameObject loose = Make.Obj("loose", cam.gameObject);
 		loose.transform.localPosition = new Vector3(0, -6, 10);
 		loose.AddComponent<BoxCollider>().size = new Vector3(20, 1, 5);
-		FadingScript fading = Make.Add<FadingScript>("Fading");
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		FadingScript fading = Common.Fading();
 		Make.Add<AdsManagerScript>("Ads_manager_google");
 		Make.Add<ParticleSystem>("explode");
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
-		GameObject cameraInterface = Make.Obj("Camera_interface", root);
-		cameraInterface.AddComponent<Camera>();
-		cameraInterface.AddComponent<CameraInterfaceScript>();
+		Common.CameraInterface(root);
 		BellPanelGameScript panelGame = Make.Add<BellPanelGameScript>("Panel_game", root);
 		panelGame.score = Make.Add<UILabel>("label_score", panelGame.gameObject);
 		panelGame.tutorial_snow = Make.Obj("tutorial_snow", panelGame.gameObject);
@@ -45,7 +41,7 @@ static class JumpSnowScene
 
 		// The bell (tag "bell", a trigger) the groups pool.
 		GameObject bell = Make.Obj("bell", null, 0, "bell");
-		bell.AddComponent<SphereCollider>().isTrigger = true;
+		bell.AddComponent<SphereCollider>();
 		bell.AddComponent<BellScript>().clip = new AudioClip { name = "bell" };
 		Engine.MakePrefab(bell);
 		for (int i = 0; i < 8; i++)

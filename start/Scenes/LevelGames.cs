@@ -5,14 +5,6 @@ using UnityEngine;
 // panel each (closed: switched off until its game starts).
 static partial class LevelScene
 {
-	// Objects the other builders may read.
-	internal static FoodGameScript foodGame;
-	internal static PoopGameScript poopGame;
-	internal static GriffoirGameScript griffoirGame;
-	internal static LaserGameScript laserGame;
-	internal static WoolGameScript woolGame;
-	internal static LaserScript laser;
-
 	// One game's panel: the inside shown while it plays, the progress bars (index = game level) with their
 	// three stars, and the stars that fly to the counter of "Panel_top" once it ends.
 	class GameUi
@@ -47,14 +39,14 @@ static partial class LevelScene
 	static void FoodGame()
 	{
 		GameUi ui = GamePanel("Panel_foodgame", 4);
-		foodGame = gamesRoot.AddComponent<FoodGameScript>();
+		FoodGameScript foodGame = gamesRoot.AddComponent<FoodGameScript>();
 		foodGame.cameraPos = mainCamera.transform;
 		foodGame.cameraFollow = cameraFollow;
 		GameObject place = Make.Obj("bowl_place", gamesRoot);
 		place.transform.position = new Vector3(-2.11f, -3.9f, 7.69f);
 		GameObject bowl = Make.Obj("bowl_eat", place);
 		bowl.transform.localPosition = new Vector3(12.61f, 3, -11.58f);
-		bowl.AddComponent<BoxCollider>().isTrigger = true;
+		bowl.AddComponent<BoxCollider>();
 		foodGame.bowlScript = bowl.AddComponent<BowlScript>();
 		foodGame.bowlScript.enabled = false;
 		foodGame.bowlPos = bowl.transform;
@@ -92,12 +84,7 @@ static partial class LevelScene
 		CroquetteScript script = croquette.AddComponent<CroquetteScript>();
 		script.clip = GameSound("croquette_bowl");
 		script.whoosh = GameSound("whoosh");
-		script.all_croquettes = new GameObject[4];
-		for (int i = 0; i < 4; i++)
-		{
-			script.all_croquettes[i] = Make.Obj("look_" + i, croquette);
-			script.all_croquettes[i].SetActive(false);
-		}
+		script.all_croquettes = Common.Hidden("look_", 4, croquette);
 		Engine.MakePrefab(croquette);
 		return croquette;
 	}
@@ -106,7 +93,7 @@ static partial class LevelScene
 	static void PoopGame()
 	{
 		GameUi ui = GamePanel("Panel_poopgame", 4);
-		poopGame = Make.Add<PoopGameScript>("Poop_game", gamesRoot);
+		PoopGameScript poopGame = Make.Add<PoopGameScript>("Poop_game", gamesRoot);
 		SetGame(poopGame, ui);
 		poopGame.tap_sound = GameSound("tap");
 		poopGame.star_sound = GameSound("star");
@@ -133,7 +120,7 @@ static partial class LevelScene
 	static void GriffoirGame()
 	{
 		GameUi ui = GamePanel("Panel_griffoir", 1);
-		griffoirGame = Make.Add<GriffoirGameScript>("Griffoir_game", gamesRoot);
+		GriffoirGameScript griffoirGame = Make.Add<GriffoirGameScript>("Griffoir_game", gamesRoot);
 		SetGame(griffoirGame, ui);
 		griffoirGame.tap_sound = GameSound("tap");
 		griffoirGame.star_sound = GameSound("star");
@@ -178,7 +165,7 @@ static partial class LevelScene
 	static void LaserGame()
 	{
 		GameUi ui = GamePanel("Panel_laser", 4);
-		laserGame = Make.Add<LaserGameScript>("Laser_game", gamesRoot);
+		LaserGameScript laserGame = Make.Add<LaserGameScript>("Laser_game", gamesRoot);
 		laserGame.transform.position = new Vector3(0, -0.4f, 1);
 		SetGame(laserGame, ui);
 		laserGame.tap_sound = GameSound("tap");
@@ -205,7 +192,7 @@ static partial class LevelScene
 		floor.AddComponent<BoxCollider>().size = new Vector3(40, 1, 40);
 
 		// Active at first: its Start switches it off, so later launches find it ready.
-		laser = Make.Add<LaserScript>("laser", laserGame.gameObject);
+		LaserScript laser = Make.Add<LaserScript>("laser", laserGame.gameObject);
 		laser.transform.position = new Vector3(1.5f, 0.3f, -7.6f);
 		laser.transform.rotation = Quaternion.Euler(18, 0, 0);
 		laser.gameObject.AddComponent<LineRenderer>();
@@ -245,7 +232,7 @@ static partial class LevelScene
 	static void WoolGame()
 	{
 		GameUi ui = GamePanel("Panel_wool", 4);
-		woolGame = Make.Add<WoolGameScript>("Wool_game", gamesRoot);
+		WoolGameScript woolGame = Make.Add<WoolGameScript>("Wool_game", gamesRoot);
 		SetGame(woolGame, ui);
 		woolGame.star_sound = GameSound("star");
 		woolGame.panel_wool = ui.panel;
@@ -276,7 +263,7 @@ static partial class LevelScene
 		{
 			WoolProtectScript protect = Make.Add<WoolProtectScript>("protect_" + side, woolGame.ground);
 			protect.currDirection = side;
-			protect.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			protect.gameObject.AddComponent<BoxCollider>();
 		}
 		woolGame.ground.SetActive(false);
 

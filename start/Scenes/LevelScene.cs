@@ -5,14 +5,11 @@ static partial class LevelScene
 {
 	// Objects the UI and games builders read (Room() runs first).
 	internal static GameSettingsScript settings;
-	internal static GameObject uiRoot, mainCamera, cameraInterface;
+	internal static GameObject uiRoot, mainCamera;
 	internal static CameraFollowScript cameraFollow;
-	internal static HandleTouchScript handleTouch;
 	internal static TutorialScript tutorial;
 	internal static GenerateKittenScript generateKitten;
-	internal static GameObject kittenPrefab;
 	internal static RewardedScript rewarded;
-	internal static GoldTextScript goldText;
 
 	static partial void Ui();
 	static partial void Games();
@@ -27,9 +24,7 @@ static partial class LevelScene
 	static void Room()
 	{
 		settings = Common.Settings();
-		uiRoot = GameObject.Find("UI Root");
-		if (uiRoot == null)
-			uiRoot = Make.Obj("UI Root");
+		uiRoot = Make.Obj("UI Root");
 
 		// The camera stands low at the front of the room, looking at it 15 degrees down, as CameraFollowScript rests; at x 3,
 		// where LaserScript aims straight ahead (its reference point (3, 0.4, -8.8) minus the touch on the plane).
@@ -38,9 +33,7 @@ static partial class LevelScene
 		cameraFollow = mainCamera.AddComponent<CameraFollowScript>();
 		cameraFollow.follow = false;
 		mainCamera.AddComponent<PinchZoomScript>();
-		cameraInterface = Make.Obj("Camera_interface", uiRoot);
-		cameraInterface.AddComponent<Camera>();
-		cameraInterface.AddComponent<CameraInterfaceScript>();
+		Common.CameraInterface(uiRoot);
 
 		// The touch plane (layer 8) just in front of the camera: HandleTouchScript reads swipes in its x / y, the kitten's head
 		// follows the finger on it.
@@ -49,26 +42,25 @@ static partial class LevelScene
 		plane.AddComponent<BoxCollider>().size = new Vector3(10, 10, 0.01f);
 
 		// The gold collected from the bag: a number rising over the room.
-		goldText = Text("gold_text", new Vector3(1.3f, 0, -6));
-		handleTouch = mainCamera.AddComponent<HandleTouchScript>();
+		HandleTouchScript handleTouch = mainCamera.AddComponent<HandleTouchScript>();
 		handleTouch.gold_particles = Particles("gold_particles", new Vector3(1.3f, -0.6f, -6));
 		handleTouch.clip_gold = new AudioClip { name = "gold" };
-		handleTouch.goldText = goldText;
+		handleTouch.goldText = Common.GoldText("gold_text", new Vector3(1.3f, 0, -6));
 
 		Particles("hearth_full_particles", new Vector3(1.5f, -0.3f, -6.3f));
 		Particles("hearth_break_particles", new Vector3(1.5f, -0.3f, -6.3f));
 		Particles("hit_particles", new Vector3(1.5f, -0.3f, -6.3f));
 		Particles("dust_litter", new Vector3(11.3f, -0.9f, 7.7f));
 
-		Emerald();
+		// The emerald gift the gold bag drops.
+		Common.EmeraldGift(new Vector3(1.2f, 0, -6));
 		Rewarded();
 
-		kittenPrefab = KittenPrefab();
 		// Saved kittens come back here, in front of the camera.
 		generateKitten = Make.Add<GenerateKittenScript>("_GenerateKitten");
 		generateKitten.transform.position = new Vector3(1.5f, -0.9f, -2.5f);
 		generateKitten.transform.rotation = Quaternion.Euler(0, 180, 0);
-		generateKitten.prefab_kitten = kittenPrefab;
+		generateKitten.prefab_kitten = KittenPrefab();
 
 		Tutorial();
 	}
@@ -78,7 +70,6 @@ static partial class LevelScene
 	{
 		GameObject panel = Make.Obj("Panel_tutorial", uiRoot);
 		tutorial = Make.Add<TutorialScript>("_Tutorial");
-		tutorial.settings = settings;
 		tutorial.cameraFollowScript = cameraFollow;
 		tutorial.generateKitten = generateKitten;
 		tutorial.all_kitten = new GameObject[3];
@@ -92,7 +83,6 @@ static partial class LevelScene
 			box.center = new Vector3(0, 0.3f, 0);
 			box.size = new Vector3(0.5f, 0.6f, 0.8f);
 			kitten.AddComponent<Animator>();
-			Make.Add<SkinnedMeshRenderer>("body", kitten).material = settings.material_body[i];
 			GameObject head = Make.Obj("head", kitten);
 			head.transform.localPosition = new Vector3(0, 0.4f, 0.3f);
 			MoveHeadKittenScript move = kitten.AddComponent<MoveHeadKittenScript>();
@@ -107,7 +97,7 @@ static partial class LevelScene
 		// The choice panel: its text and the buttons shown once a kitten is tapped.
 		tutorial.select_kitten_panel = Make.Obj("select_kitten", panel);
 		tutorial.text = Make.Add<UILabel>("label_select", tutorial.select_kitten_panel);
-		tutorial.buttonSelect = new GameObject[] { Button("button_valid", tutorial.select_kitten_panel), Button("button_back", tutorial.select_kitten_panel) };
+		tutorial.buttonSelect = new GameObject[] { Make.Obj("button_valid", tutorial.select_kitten_panel), Make.Obj("button_back", tutorial.select_kitten_panel) };
 		foreach (GameObject button in tutorial.buttonSelect)
 			button.SetActive(false);
 		tutorial.othersPanel = new GameObject[0];
@@ -135,9 +125,9 @@ static partial class LevelScene
 		tutorial.medal_name.SetActive(false);
 		Make.Add<UILabel>("label_name_kitten", uiRoot).gameObject.AddComponent<TakeNameScript>();
 
-		tutorial.button_learn = Button("button_learn", panel);
-		tutorial.button_yellow = Button("button_yellow", panel);
-		tutorial.hf_button = Button("button_hf", panel);
+		tutorial.button_learn = Make.Obj("button_learn", panel);
+		tutorial.button_yellow = Make.Obj("button_yellow", panel);
+		tutorial.hf_button = Make.Obj("button_hf", panel);
 		tutorial.unlock_laser = Make.Obj("unlock_laser", panel);
 		tutorial.tweenPanelBot = Make.Add<UIButton>("button_panel_bot", panel);
 
@@ -218,21 +208,6 @@ static partial class LevelScene
 		return bag;
 	}
 
-	// The emerald gift (layer 22, tag "emerald_gift") waiting off screen until the gold bag drops one.
-	static void Emerald()
-	{
-		GameObject gift = Make.Obj("emerald_gift", null, 22, "emerald_gift");
-		gift.transform.position = new Vector3(-9, 0, -17);
-		gift.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-		gift.AddComponent<Rigidbody>();
-		EmeraldGiftScript script = gift.AddComponent<EmeraldGiftScript>();
-		script.obj = Make.Obj("emerald", gift);
-		script.particles = Make.Add<ParticleSystem>("emerald_particles", gift);
-		script.particles_shining = Make.Add<ParticleSystem>("emerald_shining", gift);
-		script.clip = new AudioClip { name = "emerald" };
-		script.goldtext = Text("emerald_text", new Vector3(1.2f, 0, -6));
-	}
-
 	// The gift box of the rewarded video (layer 31): a tap opens its panel.
 	static void Rewarded()
 	{
@@ -277,24 +252,5 @@ static partial class LevelScene
 	static ParticleSystem Particles(string name, GameObject parent)
 	{
 		return Make.Add<ParticleSystem>(name, parent);
-	}
-
-	// A number that rises where gold or an emerald is taken (GoldTextScript: UILabel, TweenPosition), hidden until then.
-	static GoldTextScript Text(string name, Vector3 position)
-	{
-		GameObject go = Make.Obj(name);
-		go.transform.position = position;
-		go.AddComponent<UILabel>();
-		TweenPosition tween = go.AddComponent<TweenPosition>();
-		tween.from = position;
-		tween.to = position + new Vector3(0, 0.5f, 0);
-		GoldTextScript text = go.AddComponent<GoldTextScript>();
-		go.SetActive(false);
-		return text;
-	}
-
-	static GameObject Button(string name, GameObject parent)
-	{
-		return Make.Add<UIButton>(name, parent).gameObject;
 	}
 }

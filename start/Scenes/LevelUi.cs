@@ -11,7 +11,6 @@ static partial class LevelScene
 	internal static PanelBotScript panelBot;
 	internal static PanelSleepScript panelSleep;
 	internal static PanelInAppScript panelInApp;
-	internal static AdsManagerScript adsManager;
 	internal static FadingScript fading;
 
 	// Every closed panel, for PanelManagerScript.CloseAll.
@@ -22,15 +21,9 @@ static partial class LevelScene
 
 	static partial void Ui()
 	{
-		if (uiRoot == null)
-			uiRoot = GameObject.Find("UI Root");
-		if (uiRoot == null)
-			uiRoot = Make.Obj("UI Root");
-		uiRoot.AddComponent<UIRoot>();
 		panelManager = uiRoot.AddComponent<PanelManagerScript>();
 		panels = new List<TweenScale>();
-		if (rewarded != null)
-			panels.Add(rewarded.tweenScale);
+		panels.Add(rewarded.tweenScale);
 
 		Top();
 		panelInApp = InApp();
@@ -73,15 +66,13 @@ static partial class LevelScene
 		TweenPosition slide = bot.AddComponent<TweenPosition>();
 		slide.from = Vector3.zero;
 		slide.to = new Vector3(0, 250, 0);
-		fading = bot.AddComponent<FadingScript>();
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		fading = Common.Fading(bot);
 		panelBot = bot.AddComponent<PanelBotScript>();
 		panelBot.camera_follow = cameraFollow;
 		panelBot.panelManager = panelManager;
 		panelBot.count_stars = stars;
 		panelBot.label_nbr_kitten = Label("label_nbr_kitten", bot);
-		if (tutorial != null)
-			panelBot.arrow_tuto = tutorial.arrow_tuto.gameObject;
+		panelBot.arrow_tuto = tutorial.arrow_tuto.gameObject;
 
 		// The needs of the selected kitten (PanelInfoScript, StatColorScript) and the actions.
 		GameObject progress = Make.Obj("all_button_progress", bot);
@@ -274,7 +265,6 @@ static partial class LevelScene
 		promotion.go = panelTop.transform.Find("button_promo").gameObject;
 		promotion.labelTime = promotion.go.GetComponentInChildren<UILabel>(true);
 		promotion.labelTimePanel = Label("label_time", promo.gameObject);
-		promotion.panelInApp = panelInApp;
 
 		TweenScale close = Panel("Panel_close");
 		close.gameObject.AddComponent<PanelCloseScript>();
@@ -293,7 +283,7 @@ static partial class LevelScene
 	// The objects behind the panels: ads, the in-app results, reminders, Facebook (the kept ones at the root).
 	static void Services()
 	{
-		adsManager = Make.Add<AdsManagerScript>("Ads_manager_google");
+		Make.Add<AdsManagerScript>("Ads_manager_google");
 		Make.Add<ValidInAppScript>("ValidInApp").labeldebug = Label("label_debug", panelInApp.gameObject);
 		Make.Add<NotificationScript>("_Notification");
 		Make.Add<FacebookScript>("Facebook");

@@ -6,7 +6,6 @@ static class LoadingScene
 	public static void Build()
 	{
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		LoadingScreenScript loading = Make.Add<LoadingScreenScript>("LoadingScreen", root);
 		loading.loading = Make.Add<UISlider>("Slider_loading", root);
 	}

@@ -15,12 +15,10 @@ static class RunScene
 		GameObject plane = Make.Obj("touch_plane", cam.gameObject, 8);
 		plane.transform.localPosition = new Vector3(0, 0, 5);
 		plane.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.01f);
-		FadingScript fading = Make.Add<FadingScript>("Fading");
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		FadingScript fading = Common.Fading();
 		Make.Add<AdsManagerScript>("Ads_manager_google");
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		RunPanelGameScript panelGame = Make.Add<RunPanelGameScript>("Panel_game", root);
 		panelGame.score = Make.Add<UILabel>("label_score", panelGame.gameObject);
 		panelGame.gold = Make.Add<UILabel>("label_gold", panelGame.gameObject);
@@ -47,7 +45,7 @@ static class RunScene
 		kitten.panelInApp = ShopScene.InApp(root);
 		finger.kitten = kitten;
 		RunColliderScript body = Make.Add<RunColliderScript>("kitten_collider", custo.gameObject);
-		body.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		body.gameObject.AddComponent<BoxCollider>();
 		body.kitten = kitten;
 		body.panel_game = panelGame;
 
@@ -76,7 +74,6 @@ static class RunScene
 			ground.jump_prefab = jump;
 			ground.slide_down_prefab = slide;
 			ground.line_gold_prefab = line.gameObject;
-			ground.camera_script = runCamera;
 			ground.cube_at_start = true;
 			ground.tutorial_area = i == 0;
 			runCamera.list_ground[i] = ground.gameObject;
@@ -89,7 +86,7 @@ static class RunScene
 	static GameObject Piece(string name, string tag)
 	{
 		GameObject piece = Make.Obj(name, null, 0, tag);
-		piece.AddComponent<BoxCollider>().isTrigger = true;
+		piece.AddComponent<BoxCollider>();
 		return piece;
 	}
 
@@ -110,7 +107,7 @@ static class RunScene
 			{
 				TutorialRunScript trigger = Make.Add<TutorialRunScript>("tuto_" + ways[i] + (done == 1 ? "_done" : ""), decor);
 				trigger.transform.position = new Vector3(0, 0, z + 12 * done);
-				trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+				trigger.gameObject.AddComponent<BoxCollider>();
 				trigger.arrow = arrows[i];
 				trigger.activate = done == 0;
 				trigger.last_one = i == 3 && done == 1;

@@ -13,11 +13,9 @@ static class ShopItemsScene
 	public static void Build()
 	{
 		GameSettingsScript settings = Common.Settings();
-		FadingScript fading = Make.Add<FadingScript>("Fading");
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		FadingScript fading = Common.Fading();
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		ShopScene.Money(settings, root);
 		PanelShopItemScript shop = Make.Add<PanelShopItemScript>("Panel_shop", root);
 		GameObject panel = shop.gameObject;
@@ -25,13 +23,7 @@ static class ShopItemsScene
 		shop.caisse_sound = new AudioClip { name = "caisse" };
 
 		// The preview of each reference 0..23, all hidden until picked.
-		GameObject previews = Make.Obj("Items", panel);
-		shop.reference_go = new GameObject[24];
-		for (int i = 0; i < shop.reference_go.Length; i++)
-		{
-			shop.reference_go[i] = Make.Obj("item_" + i, previews);
-			shop.reference_go[i].SetActive(false);
-		}
+		shop.reference_go = Common.Hidden("item_", 24, Make.Obj("Items", panel));
 
 		// The tabs; wool is open first, as the selected category starts at wool.
 		shop.priceItems = new int[24];
@@ -68,17 +60,9 @@ static class ShopItemsScene
 		shop.all_button[1].SetActive(false);
 		shop.parentBuyButton.SetActive(false);
 
-		// "Item purchased" banner, coming down from above the screen.
-		shop.tweenPositionItemPurchasedPanel = Make.Add<TweenPosition>("Panel_purchased", panel);
-		shop.tweenPositionItemPurchasedPanel.from = new Vector3(0, 600, 0);
-		shop.tweenPositionItemPurchasedPanel.to = new Vector3(0, 300, 0);
-		shop.tweenPositionItemPurchasedPanel.transform.localPosition = new Vector3(0, 600, 0);
-
-		shop.panelInapp = ShopScene.InApp(root);
-		shop.panelInappGold = ShopScene.InAppGold(root);
-		root.AddComponent<PanelManagerScript>().all_panels = new TweenScale[]
-		{
-			shop.panelInapp.GetComponent<TweenScale>(), shop.panelInappGold.GetComponent<TweenScale>()
-		};
+		shop.tweenPositionItemPurchasedPanel = ShopScene.Purchased(panel);
+		PanelInAppScript[] inApps = ShopScene.InApps(root);
+		shop.panelInapp = inApps[0];
+		shop.panelInappGold = inApps[1];
 	}
 }

@@ -7,8 +7,7 @@ static class ShopKittenScene
 	public static void Build()
 	{
 		GameSettingsScript settings = Common.Settings();
-		FadingScript fading = Make.Add<FadingScript>("Fading");
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		FadingScript fading = Common.Fading();
 
 		// The carousel rests on the first kitten (position 0).
 		TweenRotation carousel = Make.Add<TweenRotation>("Carousel");
@@ -16,7 +15,6 @@ static class ShopKittenScene
 		carousel.transform.rotation = Quaternion.Euler(carousel.from);
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		ShopScene.Money(settings, root);
 		PanelShopKittenScript shop = Make.Add<PanelShopKittenScript>("Panel_shop_kitten", root);
 		shop.fadingScript = fading;

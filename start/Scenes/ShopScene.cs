@@ -11,11 +11,9 @@ static class ShopScene
 	{
 		GameSettingsScript settings = Common.Settings();
 		KittenCustomizeScript kitten = Common.Kitten("kitten");
-		FadingScript fading = Make.Add<FadingScript>("Fading");
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		FadingScript fading = Common.Fading();
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		Money(settings, root);
 		PanelShopScript shop = Make.Add<PanelShopScript>("Panel_shop", root);
 		GameObject panel = shop.gameObject;
@@ -56,18 +54,20 @@ static class ShopScene
 			shop.kitten_tween_pos[i] = tab;
 		}
 
-		// "Item purchased" banner, coming down from above the screen.
-		shop.tweenPositionItemPurchasedPanel = Make.Add<TweenPosition>("Panel_purchased", panel);
-		shop.tweenPositionItemPurchasedPanel.from = new Vector3(0, 600, 0);
-		shop.tweenPositionItemPurchasedPanel.to = new Vector3(0, 300, 0);
-		shop.tweenPositionItemPurchasedPanel.transform.localPosition = new Vector3(0, 600, 0);
+		shop.tweenPositionItemPurchasedPanel = Purchased(panel);
+		PanelInAppScript[] inApps = InApps(root);
+		shop.panelInApp = inApps[0];
+		shop.panelInAppGold = inApps[1];
+	}
 
-		shop.panelInApp = InApp(root);
-		shop.panelInAppGold = InAppGold(root);
-		root.AddComponent<PanelManagerScript>().all_panels = new TweenScale[]
-		{
-			shop.panelInApp.GetComponent<TweenScale>(), shop.panelInAppGold.GetComponent<TweenScale>()
-		};
+	// "Item purchased" banner, coming down from above the screen.
+	internal static TweenPosition Purchased(GameObject panel)
+	{
+		TweenPosition tween = Make.Add<TweenPosition>("Panel_purchased", panel);
+		tween.from = new Vector3(0, 600, 0);
+		tween.to = new Vector3(0, 300, 0);
+		tween.transform.localPosition = tween.from;
+		return tween;
 	}
 
 	// One category: a "none" entry (-1, takes the item off) and its six items, named shop_item_<reference>.
@@ -113,15 +113,18 @@ static class ShopScene
 		return inApp;
 	}
 
-	// "Panel_InApp_gold" (closed): gold packs bought with emeralds (PanelGoldsScript); no store products.
-	internal static PanelInAppScript InAppGold(GameObject root)
+	// "Panel_InApp" and "Panel_InApp_gold" (closed: gold packs bought with emeralds, PanelGoldsScript, no store
+	// products), closed together by PanelManagerScript on "UI Root".
+	internal static PanelInAppScript[] InApps(GameObject root)
 	{
-		TweenScale tween = Make.Panel("Panel_InApp_gold", root);
-		PanelInAppScript inApp = tween.gameObject.AddComponent<PanelInAppScript>();
-		inApp.all_product_id = new string[0];
-		inApp.all_label_price = new UILabel[0];
-		tween.gameObject.AddComponent<PanelGoldsScript>().clip = new AudioClip { name = "gold" };
-		return inApp;
+		PanelInAppScript inApp = InApp(root);
+		TweenScale gold = Make.Panel("Panel_InApp_gold", root);
+		PanelInAppScript[] inApps = { inApp, gold.gameObject.AddComponent<PanelInAppScript>() };
+		inApps[1].all_product_id = new string[0];
+		inApps[1].all_label_price = new UILabel[0];
+		gold.gameObject.AddComponent<PanelGoldsScript>().clip = new AudioClip { name = "gold" };
+		root.AddComponent<PanelManagerScript>().all_panels = new TweenScale[] { inApp.GetComponent<TweenScale>(), gold };
+		return inApps;
 	}
 }
 

@@ -10,14 +10,12 @@ static class SlotMachineScene
 		Common.MainCamera(new Vector3(0, 0, -10), Vector3.zero);
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		// The money and the stars the spins cost (hidden at none).
 		GameObject top = ShopScene.Money(settings, root);
 		settings.count_stars = Make.Add<CountStarsScript>("stars", top);
 		settings.count_stars.label_nbr = Make.Add<UILabel>("label_stars", settings.count_stars.gameObject);
 		PanelGameCasinoScript game = Make.Add<PanelGameCasinoScript>("Panel_game", root);
-		FadingScript fading = game.gameObject.AddComponent<FadingScript>();
-		fading.fadeOutTexture = new Texture2D(1, 1) { name = "fade" };
+		Common.Fading(game.gameObject);
 
 		// Each reel is two strips of the ten symbols, 660 apart.
 		game.allItems = new Transform[6];

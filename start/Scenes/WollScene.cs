@@ -20,14 +20,12 @@ static class WollScene
 		floor.AddComponent<BoxCollider>().size = new Vector3(30, 0.1f, 30);
 
 		GameObject root = Make.Obj("UI Root");
-		root.AddComponent<UIRoot>();
 		GameObject panelGame = Make.Obj("Panel_game", root);
 		Make.Add<WollPanelGameScript>("Button_home", root);
 		UISprite tuto = Make.Add<UISprite>("tuto", panelGame);
 		TweenPosition tutoTween = tuto.gameObject.AddComponent<TweenPosition>();
 		tutoTween.from = new Vector3(0, -100, 0);
 		tutoTween.to = new Vector3(0, 100, 0);
-		tuto.gameObject.AddComponent<WollTutoScript>();
 
 		WollScript ball = Make.Obj("woll", null, 8).AddComponent<WollScript>();
 		ball.transform.position = new Vector3(0, 1, -5);

@@ -1,6 +1,5 @@
 // Stand-in for NGUI's UIProgressBar / UISlider and EventDelegate: a value from 0 to 1; a change of
 // value runs the onChange callbacks with UIProgressBar.current set to the bar.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,19 +32,16 @@ public class UISlider : UIProgressBar
 {
 }
 
-// One callback: a method of a script (by name, as a scene file names it) or a plain delegate.
+// One callback: a method of a script (by name, as a scene file names it).
 public class EventDelegate
 {
 	public MonoBehaviour target;
 	public string methodName;
-	Action call;
 
 	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
-	public EventDelegate(Action call) { this.call = call; }
 
 	public void Execute()
 	{
-		if (call != null) { call(); return; }
 		if (target == null) return;
 		target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
 			.Invoke(target, null);

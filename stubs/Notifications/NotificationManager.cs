@@ -8,15 +8,11 @@ namespace Assets.SimpleAndroidNotifications
 {
 	public enum NotificationIcon { Heart }
 
-	// One scheduled reminder, as the game passed it (the last argument kept as given).
+	// One scheduled reminder: its delay and title.
 	public class ScheduledNotification
 	{
 		public TimeSpan delay;
 		public string title;
-		public string message;
-		public Color color;
-		public NotificationIcon icon;
-		public bool flag;
 	}
 
 	public static class NotificationManager
@@ -25,7 +21,7 @@ namespace Assets.SimpleAndroidNotifications
 
 		public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color color, NotificationIcon icon, bool flag)
 		{
-			Scheduled.Add(new ScheduledNotification { delay = delay, title = title, message = message, color = color, icon = icon, flag = flag });
+			Scheduled.Add(new ScheduledNotification { delay = delay, title = title });
 		}
 
 		public static void CancelAll()

@@ -68,7 +68,7 @@ namespace UnityEngine.Purchasing
 		{
 			string storeId = id;
 			if (storeIDs != null && storeIDs.TryGet(GooglePlay.Name, out string g)) storeId = g;
-			definitions.Add(new ProductDefinition(id, storeId, type));
+			definitions.Add(new ProductDefinition(id, storeId));
 			return this;
 		}
 	}
@@ -77,10 +77,9 @@ namespace UnityEngine.Purchasing
 	{
 		public readonly string id;
 		public readonly string storeSpecificId;
-		public readonly ProductType type;
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		public ProductDefinition(string id, string storeSpecificId)
 		{
-			this.id = id; this.storeSpecificId = storeSpecificId; this.type = type;
+			this.id = id; this.storeSpecificId = storeSpecificId;
 		}
 	}
 

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
 
 		public void SetLayerWeight(int layer, float weight) => weights[layer] = weight;
-		public float GetLayerWeight(int layer) => weights.TryGetValue(layer, out float w) ? w : (layer == 0 ? 1f : 0f);
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo(Layer(layer).name);
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) =>

@@ -45,9 +45,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => prefs[key] = value;
 		public static void SetString(string key, string value) => prefs[key] = value ?? "";
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
-		public static void DeleteKey(string key) => prefs.Remove(key);
 		public static void DeleteAll() => prefs.Clear();
-		public static void Save() { }
 		// Driver side: every key and value (int, float or string), sorted by key.
 		public static SortedDictionary<string, object> All() => new SortedDictionary<string, object>(prefs, StringComparer.Ordinal);
 	}

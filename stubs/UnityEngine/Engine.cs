@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<Timer> timers = new List<Timer>();
-		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		internal static string pendingLoad;
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -27,18 +26,6 @@ namespace UnityEngine
 
 		// Exceptions thrown by script messages and coroutines, caught and printed as Unity logs them.
 		public static readonly List<Exception> Errors = new List<Exception>();
-
-		// True while a scene builder runs: Awake / OnEnable wait until it is done.
-		public static bool Building
-		{
-			get => building;
-			set
-			{
-				bool was = building;
-				building = value;
-				if (was && !value) RefreshAll();
-			}
-		}
 
 		public static void Register(string scene, Action build)
 		{
@@ -58,7 +45,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parentT == null && !go.keep && !go.prefab) DestroyNow(go);
-			pendingDestroy.RemoveAll(o => !Object.Alive(o));
 			List<MonoBehaviour> survivors = behaviours.FindAll(mb => mb.gameObject.Live);
 			Application.loadedLevelName = scene;
 			Application.loadedLevel = sceneOrder.IndexOf(scene);
@@ -101,8 +87,6 @@ namespace UnityEngine
 			}
 			Each("LateUpdate");
 			Each("OnGUI");
-			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
-			pendingDestroy.Clear();
 			Input.EndFrame();
 			if (pendingLoad != null) Load(pendingLoad);
 		}
@@ -128,7 +112,6 @@ namespace UnityEngine
 			foreach (Coroutine c in routines) c.done = true;
 			routines.Clear();
 			timers.Clear();
-			pendingDestroy.Clear();
 			pendingOps.Clear();
 			pendingLoad = null;
 			building = false;
@@ -139,7 +122,6 @@ namespace UnityEngine
 			Screen.ResetState();
 			Social.ResetState();
 			Random.InitState(12345);
-			AudioSource.ClipsPlayed.Clear();
 			AudioListener.volume = 1;
 			GUI.color = Color.white;
 			GUI.depth = 0;
@@ -505,7 +487,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(Declared))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(mb) != null) continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!f.IsPublic) continue;
 					Type ft = f.FieldType;
 					if (ft == typeof(string)) f.SetValue(mb, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));

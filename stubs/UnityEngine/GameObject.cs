@@ -44,7 +44,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			Engine.Refresh(this);
 		}
-		public bool active { get => activeSelf; set => SetActive(value); }
 
 		public T AddComponent<T>() where T : Component
 		{
@@ -76,7 +75,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() => transform.Collect<T>(true, false);
 
 		// Runs the method on every script of the object that has it (not on an inactive object).
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -121,7 +119,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.Live) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 	}
 
 	public class Component : Object
@@ -132,13 +129,7 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
 		public void BroadcastMessage(string methodName) => gameObject.BroadcastMessage(methodName);
 	}
 

@@ -1,17 +1,14 @@
-// Stand-in for Unity's Input: the driver sets buttons, keys, mouse, touches, axes and acceleration; scripts read them.
+// Stand-in for Unity's Input: the driver sets buttons, keys, mouse, touches and axes; scripts read them (acceleration stays zero).
 // GetButtonDown / GetButtonUp / GetKeyDown are true only in the first frame after the change.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
@@ -30,7 +27,6 @@ namespace UnityEngine
 		public static void SetMouse(Vector3 screenPos) => mousePosition = screenPos;
 		public static void SetTouches(params Touch[] touches) => touchList = touches ?? new Touch[0];
 		public static void SetAxis(string name, float v) => axes[name] = v;
-		public static void SetAcceleration(Vector3 v) => acceleration = v;
 
 		internal static void EndFrame()
 		{
@@ -60,7 +56,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32,
+		Return = 13, Escape = 27, Space = 32,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
 	}

@@ -13,10 +13,8 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
 
-		// Recorded: every clip played at a point (clip, position, volume).
-		public static readonly List<(AudioClip clip, Vector3 position, float volume)> ClipsPlayed = new List<(AudioClip, Vector3, float)>();
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) => ClipsPlayed.Add((clip, position, volume));
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -30,10 +28,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { }
 	}
 
-	public class Material : Object
-	{
-		public Color color = Color.white;
-	}
+	public class Material : Object { }
 
 	public class Renderer : Component
 	{
@@ -46,13 +41,9 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
-		public Vector3 GetPosition(int index) => points.TryGetValue(index, out Vector3 p) ? p : Vector3.zero;
 	}
 
-	public class GUIText : Behaviour
-	{
-		public string text = "";
-	}
+	public class GUIText : Behaviour { }
 
 	public static class GUI
 	{

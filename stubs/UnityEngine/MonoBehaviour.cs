@@ -54,11 +54,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) Engine.StopRoutine(c);
 		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.ToArray()) if (c.routine == routine) Engine.StopRoutine(c);
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) Engine.StopRoutine(routine); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Engine.StopRoutine(c); }
 
 		public static void print(object message) => Debug.Log(message);

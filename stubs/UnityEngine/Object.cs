@@ -1,5 +1,4 @@
-// Stand-in for Unity's Object: name, the "destroyed equals null" rule, Instantiate, Destroy, DontDestroyOnLoad.
-using System;
+// Stand-in for Unity's Object: name, the "destroyed equals null" rule, Instantiate, DestroyImmediate, DontDestroyOnLoad.
 
 namespace UnityEngine
 {
@@ -25,15 +24,9 @@ namespace UnityEngine
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		internal Object CloneAsset() => (Object)MemberwiseClone();
 
-		public static Object Instantiate(Object original) => Engine.Clone(original, false, default, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, false, default, default);
 
-		// At the end of the frame.
-		public static void Destroy(Object obj)
-		{
-			if (Alive(obj) && !Engine.pendingDestroy.Contains(obj)) Engine.pendingDestroy.Add(obj);
-		}
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -41,6 +34,4 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 }

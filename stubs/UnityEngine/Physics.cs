@@ -52,7 +52,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
 		// The box (local center and size, times the world scale) that rays hit.
 		internal virtual Vector3 BoxCenter => Vector3.zero;

@@ -1,8 +1,5 @@
-// Stand-in for Unity's SceneManagement namespace (the game only imports it): LoadScene goes the Application.LoadLevel way.
+// Stand-in for Unity's SceneManagement namespace (the game only imports it): one empty type so that the namespace exists.
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
-	}
+	public static class SceneManager { }
 }

@@ -2,23 +2,10 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-	}
-}
-
 namespace UnityEngine
 {
-	using UnityEngine.SocialPlatforms;
-
 	public static class Social
 	{
-		class LocalUser : ILocalUser { public bool authenticated => false; }
-
-		public static ILocalUser localUser { get; } = new LocalUser();
 		// Recorded reports (achievement id, progress), in call order.
 		public static readonly List<(string id, double progress)> Reports = new List<(string, double)>();
 

@@ -33,7 +33,6 @@ namespace UnityEngine
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 
 		// A path of child names; finds inactive children too.
@@ -62,11 +61,7 @@ namespace UnityEngine
 			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -88,7 +83,6 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 		public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-		public void Translate(Vector3 t) => position += TransformDirection(t);
 
 		// Components of this object (and, with deep, of its children depth first).
 		internal T[] Collect<T>(bool deep, bool includeInactive)
