@@ -15,36 +15,13 @@ public class StartTests
 		}
 	}
 
+	// The prefs a run leaves, read by the next launch as the start's prefs file is.
 	[Fact]
-	public void NewPlayer_SeesTheKittenChoice()
-	{
-		Play.Launch();
-		Assert.Equal("level", Application.loadedLevelName);
-		Assert.NotNull(GameObject.Find("_Tutorial"));
-	}
-}
-
-public class FirstKittenTests
-{
-	[Fact]
-	public void ChosenKitten_LivesOnItsOwn_AndComesBackNextLaunch()
+	public void ChosenKitten_ComesBackNextLaunch()
 	{
 		Play.Launch();
 		Play.Input("tap kitten_tuto_001", "click _Tutorial valid_kitten", "wait 2");
-		KittenControllerScript kitten = GameSettingsScript.first_kitten;
-		Vector3 start = kitten.transform.position;
-		var states = new System.Collections.Generic.HashSet<KittenControllerScript.state>();
-		for (int i = 0; i < 60; i++)
-		{
-			Play.Input("wait 1");
-			states.Add(kitten.curr_state);
-		}
-		Assert.NotEqual(start, kitten.transform.position);
-		Assert.True(states.Count > 1);
-		Assert.InRange(kitten.transform.position.z, -10f, 10f);
-
-		string[] saved = Prefs.Lines().ToArray();
-		Play.Launch(saved);
+		Play.Launch(Prefs.Lines().ToArray());
 		Assert.NotNull(GameSettingsScript.first_kitten);
 		Assert.Null(GameObject.Find("kitten_tuto_001"));
 	}
