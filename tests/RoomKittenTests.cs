@@ -188,6 +188,16 @@ public class RoomKittenTests
 		Assert.Equal(2, PlayerPrefs.GetInt("nbr_day"));
 	}
 
+	// Sleep under 100: at its next decision the kitten goes to bed by itself.
+	[Fact]
+	public void TiredKitten_GoesToBedOnItsOwn()
+	{
+		Play.Room("my_sleep0=int:50");
+		Play.Input("wait 25");
+		Assert.Equal(KittenControllerScript.state.sleep, Kitten.curr_state);
+		Assert.Equal(1, PlayerPrefs.GetInt("sleep0"));
+	}
+
 	[Fact]
 	public void NewDay_PaidWakeUp_BannerMapAndUnlocks()
 	{

@@ -198,7 +198,7 @@ public class SceneTests
 	[Fact]
 	public void Bathroom_WaterOnEverySoap_FurUpShineAndShake()
 	{
-		Play.Room("my_fur0=int:1000");
+		Play.Room("my_fur0=int:1000", "task_1=int:" + (int)TaskScript.list_task.use_all_soap);
 		Go("launch_bathroom", "bathroom");
 		for (int i = 0; i < 80; i++)
 			Play.Input("collide water soap_" + i);
@@ -208,6 +208,7 @@ public class SceneTests
 		Assert.Equal(0, SoapScript.count);
 		Assert.True(GameObject.Find("kitten").GetComponent<Animator>().GetBool("shake"));
 		Assert.Equal(new Vector3(0, 200, 0), GameObject.Find("Panel_clean").transform.localPosition);
+		Assert.Equal(1, Pref("valided_task_1"));
 		Home("click Button_home get_back_home");
 	}
 
