@@ -237,6 +237,19 @@ public class RoomKittenTests
 		Assert.Equal("run", Application.loadedLevelName);
 	}
 
+	// Asleep, the snow game already dreamt this sleep: the replay's price panel opens in place of the sleep panel.
+	[Fact]
+	public void Dreams_ReplayPricePanelOpens()
+	{
+		Play.Room("emerald=int:10", "sleep0=int:1", "startSleep0=int:" + Now, "game3=int:1");
+		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_jump_snow");
+		Assert.True(Play.Open("Panel_show_price"));
+		Assert.False(Play.Open("Panel_sleep"));
+		Play.Input("click Panel_show_price pay", "wait 3");
+		Assert.Equal(8, PlayerPrefs.GetInt("emerald"));
+		Assert.Equal("jump_snow", Application.loadedLevelName);
+	}
+
 	[Fact]
 	public void EmeraldGift_TapGivesOneEmerald()
 	{

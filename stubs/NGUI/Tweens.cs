@@ -1,7 +1,8 @@
 // Stand-in for NGUI's tweeners (UITweener, TweenScale, TweenPosition, TweenRotation, TweenAlpha,
-// TweenColor, TweenTransform): each holds from / to and applies the end value at once, no motion
-// over time. PlayForward applies `to`, PlayReverse applies `from`, Toggle plays the other way from
-// the last play (the first Toggle plays forward), ResetToBeginning applies `from`. Switching the
+// TweenColor, TweenTransform): each holds from / to and applies the end value at the tween's next
+// frame (its next Update, as NGUI animates from there), no motion over time. A play switches the
+// tween on; PlayForward goes to `to`, PlayReverse to `from`, Toggle plays the other way from the
+// last play (the first Toggle plays forward), ResetToBeginning applies `from` at once. Switching the
 // tween on (enabled = true) plays it again the way it last went (forward if it never played).
 using UnityEngine;
 
@@ -9,6 +10,8 @@ public abstract class UITweener : MonoBehaviour
 {
 	// +1 after a forward play, -1 after a reverse play, 0 before any play.
 	int lastPlay;
+	// A play whose end value the next Update puts on.
+	bool waiting;
 
 	public new bool enabled
 	{
@@ -23,7 +26,15 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		lastPlay = forward ? 1 : -1;
-		Apply(forward);
+		waiting = true;
+		base.enabled = true;
+	}
+
+	void Update()
+	{
+		if (!waiting) return;
+		waiting = false;
+		Apply(lastPlay > 0);
 	}
 
 	public void PlayForward() => Play(true);
