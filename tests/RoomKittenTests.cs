@@ -114,6 +114,15 @@ public class RoomKittenTests
 	}
 
 	[Fact]
+	public void Pet_SecondLongHoldPleasesAgain()
+	{
+		Play.Room();
+		CallKitten();
+		Play.Input("hold kitten(Clone) 5.5", "hold kitten(Clone) 5.5");
+		Assert.Equal(7000, Stats.my_mood);
+	}
+
+	[Fact]
 	public void HighFive_AfterTheMirror_PawGivesTheBagSwipeGivesTheGold()
 	{
 		Play.Room("nbr_day=int:10", "gold=int:100");

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Animator (no controller assets: bool parameters and one named current state per
-// layer) and ParticleSystem (a playing flag).
+// layer) and ParticleSystem (a playing flag: a played effect stops by itself once its duration has
+// passed, unless the scene marks it looping, as the engine's one-shot effects do).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -73,8 +74,13 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		// Seconds of game time one play lasts; the scene may set it, or mark the effect looping.
+		public float duration = 5f;
+		public bool loop;
+		bool playing;
+		float playedAt;
+		public bool isPlaying => playing && (loop || Time.time - playedAt < duration);
+		public void Play() { playing = true; playedAt = Time.time; }
+		public void Stop() => playing = false;
 	}
 }
