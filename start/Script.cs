@@ -42,15 +42,30 @@ public static class Script
 			Engine.Frame();
 			break;
 		case "trigger":
-			Find(w[1]).SendMessage("OnTriggerEnter", Find(w[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+		case "exit":
+			Find(w[1]).SendMessage(w[0] == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", Find(w[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
 			Engine.Frame();
 			break;
 		case "collide":
 			Contact.Deliver(Find(w[1]), Find(w[2]));
 			Engine.Frame();
 			break;
+		case "type":
+			UILabel field = Find(w[1]).GetComponent<UILabel>() ?? throw new ArgumentException(w[1] + " is no input field's label");
+			field.text = string.Join(" ", w.Skip(2));
+			Engine.Frame();
+			break;
+		case "scroll":
+			Input.SetAxis("Mouse ScrollWheel", Number(w[1]));
+			Engine.Frame();
+			Input.SetAxis("Mouse ScrollWheel", 0f);
+			Engine.Frame();
+			break;
+		case "pinch":
+			Pinch(Number(w[1]));
+			break;
 		case "show":
-			Console.WriteLine(Show(w[1]));
+			Console.WriteLine(Show(string.Join(" ", w.Skip(1))));
 			break;
 		default:
 			throw new ArgumentException("unknown input line: " + line);
@@ -63,8 +78,16 @@ public static class Script
 		if (go == null)
 			return name + ": not active";
 		UILabel label = go.GetComponent<UILabel>();
+		UIProgressBar bar = go.GetComponent<UIProgressBar>();
+		Camera camera = go.GetComponent<Camera>();
 		// A panel at scale 0 is a closed one.
-		return name + ": " + (label != null ? label.text : go.transform.localScale.x == 0f ? "closed" : "active");
+		return name + ": " + (label != null ? label.text : bar != null ? Text(bar.value) : camera != null ? Text(camera.fieldOfView)
+			: go.transform.localScale.x == 0f ? "closed" : "active");
+	}
+
+	static string Text(float f)
+	{
+		return f.ToString(CultureInfo.InvariantCulture);
 	}
 
 	// A button's click reaches the game's scripts on the object that have the method, as the
@@ -121,6 +144,18 @@ public static class Script
 			return new Vector3(x, Number(xy[1]), 0f);
 		Vector3 p = Camera.main.WorldToScreenPoint(Find(s).transform.position);
 		return new Vector3(p.x, p.y, 0f);
+	}
+
+	// Two fingers either side of the screen's middle move apart by d pixels (together when negative) in one frame, then lift.
+	static void Pinch(float d)
+	{
+		float x = Screen.width / 2f, y = Screen.height / 2f, gap = 100f + Math.Abs(d) + d;
+		Input.SetTouches(
+			new Touch { fingerId = 0, position = new Vector2(x - gap / 2, y), deltaPosition = new Vector2(-d / 2, 0) },
+			new Touch { fingerId = 1, position = new Vector2(x + gap / 2, y), deltaPosition = new Vector2(d / 2, 0) });
+		Engine.Frame();
+		Input.SetTouches();
+		Engine.Frame();
 	}
 
 	static void Press(Vector3 p)
