@@ -90,15 +90,20 @@ public static class Script
 		return f.ToString(CultureInfo.InvariantCulture);
 	}
 
-	// A button's click reaches the game's scripts on the object that have the method, as the
+	// The methods through which the store reports a payment: the store's to call, never a button's.
+	static readonly string[] Store = { "Purchaser.ProcessPurchase", "Purchaser.ValidPurchase", "ValidInAppScript.Add_item" };
+
+	// A button's click reaches a public method of the game's scripts on the object, as the
 	// button's target is set in the scene, not the NGUI pieces beside them.
 	static void Click(GameObject button, string method, object[] args)
 	{
 		foreach (MonoBehaviour script in button.GetComponents<MonoBehaviour>())
 		{
-			MethodInfo info = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null);
+			MethodInfo info = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
 			if (script.GetType().Assembly != typeof(GameSettingsScript).Assembly || info == null)
 				continue;
+			if (Store.Contains(script.GetType().Name + "." + method))
+				throw new ArgumentException("no button calls " + script.GetType().Name + "." + method + ": only the store reports a payment");
 			try
 			{
 				if (info.Invoke(script, args) is IEnumerator routine)
@@ -111,7 +116,7 @@ public static class Script
 			}
 			return;
 		}
-		throw new ArgumentException("no script on " + button.name + " has " + method);
+		throw new ArgumentException("no script on " + button.name + " has a public " + method);
 	}
 
 	static GameObject Find(string name)
