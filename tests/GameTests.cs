@@ -184,6 +184,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void WoolGame_TenLevelsCleared_ThreeStars()
+	{
+		Play.Room();
+		Play.Input("click Panel_bot launch_wool_game", "click Wool_game cast", "wait 1");
+		for (int i = 0; i < 10; i++)
+		{
+			foreach (TinCanScript can in GameObject.Find("level_" + i).GetComponentsInChildren<TinCanScript>())
+				Play.Input("collide " + can.name + " wool_ground");
+			Play.Input("wait 1");
+		}
+		Assert.Equal("11/60", Script.Show("label_level").Split(": ")[1]);
+		Assert.Equal("star_full", GameObject.Find("Panel_wool/inside/star_2").GetComponent<UISprite>().spriteName);
+		Assert.Equal(3, PlayerPrefs.GetInt("star"));
+	}
+
+	[Fact]
 	public void WoolGame_BackButton_LeavesTheGame()
 	{
 		Play.Room();

@@ -267,11 +267,12 @@ static partial class LevelScene
 		}
 		woolGame.ground.SetActive(false);
 
-		woolGame.all_level = new GameObject[3];
-		for (int i = 0; i < 3; i++)
+		// Ten levels: the bar gains 0.1 a cleared level and gives its stars at 4, 7 and 10.
+		woolGame.all_level = new GameObject[10];
+		for (int i = 0; i < woolGame.all_level.Length; i++)
 		{
 			GameObject level = Make.Add<LevelWoolScript>("level_" + i, woolGame.gameObject).gameObject;
-			for (int j = 0; j < 3 + i; j++)
+			for (int j = 0; j < 3 + i % 3; j++)
 				TinCan("can_" + i + "_" + j, level, new Vector3(2 + 0.3f * j, -0.6f, 6));
 			level.SetActive(false);
 			woolGame.all_level[i] = level;
