@@ -164,8 +164,9 @@ static partial class LevelScene
 		callBox.size = new Vector3(0.5f, 0.6f, 0.8f);
 		GameObject head = Make.Obj("head", kitten);
 		head.transform.localPosition = new Vector3(0, 0.4f, 0.3f);
+		// The paw raised beside the head, clear of the body's box: a tap on it is no hit on the kitten.
 		GameObject paw = Make.Obj("paw", kitten, 21);
-		paw.transform.localPosition = new Vector3(0.1f, 0.3f, 0.4f);
+		paw.transform.localPosition = new Vector3(0.4f, 0.6f, 0.3f);
 		paw.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
 		GameObject finger = Make.Obj("finger", paw);
 
