@@ -181,6 +181,7 @@ static partial class LevelScene
 		controller.finger = finger.transform;
 		controller.nameHash = new string[] { "idle", "walk", "run" };
 		controller.sleepParticles = Make.Add<ParticleSystem>("sleep_particles", head);
+		controller.sleepParticles.loop = true;	// the sleep's Zs go on until the kitten wakes
 		controller.peeParticles = Make.Add<ParticleSystem>("pee_particles", kitten);
 		controller.pooParticles = Make.Add<ParticleSystem>("poo_particles", kitten);
 
