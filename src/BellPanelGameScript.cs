@@ -31,6 +31,7 @@ int tuto_snow;
 	}
 	public void set_score(int new_value){
 		nbr_score = new_value;
+		score.text = nbr_score+"";
 	}
 	public int get_score(){
 		return nbr_score;

@@ -320,7 +320,7 @@ public class FoodGameScript : MonoBehaviour {
 
 		panel_bot.Game_food_finish();
 
-		// Stars at end use score thresholds separate from the slider thresholds in Add_score.
+		// The stars that fly at the end are those the bar gave in Add_score.
 		if(game_level == 0) {
 			if (score_croquette >= 3) all_stars[0].activate();
 			if (score_croquette < 3) {
@@ -338,18 +338,18 @@ public class FoodGameScript : MonoBehaviour {
 				}
 			}
 		} else if (game_level == 2 || game_level == 3) {
-			if (score_croquette >= 2) all_stars[0].activate();
-			if (score_croquette >= 4) all_stars[1].activate();
-			if (score_croquette >= 6) all_stars[2].activate();
+			if (score_croquette >= 3) all_stars[0].activate();
+			if (score_croquette >= 6) all_stars[1].activate();
+			if (score_croquette >= 9) all_stars[2].activate();
 			// achievment
 			if (score_croquette >= 9 && !PanelInAppScript.amazon) {
 				GoogleServiceScript.valid_achievement(GoogleServiceScript.achievements.food);
 			}
-			if (score_croquette < 6) {
+			if (score_croquette < 9) {
 				if (score_croquette < 3) {
 					all_stars[0].Hide();
 				}
-				if (score_croquette < 4) {
+				if (score_croquette < 6) {
 					all_stars[1].Hide();
 				}
 				all_stars[2].Hide();

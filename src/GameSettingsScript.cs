@@ -23,6 +23,9 @@ public class GameSettingsScript : MonoBehaviour
 	public UILabel label_gold;
 	public UILabel label_emerald;
 	public CountStarsScript count_stars;
+	// The copy of the scene now loaded: scripts kept from an earlier scene hold their own copy,
+	// and a money change they make shows on these labels.
+	static GameSettingsScript shown;
 
 	// Body material of each kitten type 0 to 6.
 	public Material[] material_body;
@@ -42,6 +45,7 @@ public class GameSettingsScript : MonoBehaviour
 	private const int FULL_USES = 10;
 
 	void Awake(){
+		shown = this;
 		my_kittens = new int[2];
 		for(int i = 0; i < my_kittens.Length; i++){
 			my_kittens[i] = PlayerPrefs.GetInt("my_kittens" + i, 0);
@@ -83,6 +87,10 @@ public class GameSettingsScript : MonoBehaviour
 	}
 
 	public void RefreshMoney(){
+		if(shown && shown != this){
+			shown.RefreshMoney();
+			return;
+		}
 		if(label_gold){
 			label_gold.text = gold + "";
 		}

@@ -822,6 +822,8 @@ public class KittenControllerScript : MonoBehaviour {
 	IEnumerator cat_not_ready_wool(float time)
 	{
 		master_on_wait = true;
+		// The game, not the player, calls the kitten that ask_for_* gets up.
+		StopCoroutine ("call_cat_time");
 		yield return new WaitForSeconds (time);
 		master_on = false;
 		HandleTouchScript.OnTouch -= training; // Listener
@@ -866,6 +868,8 @@ public class KittenControllerScript : MonoBehaviour {
 	IEnumerator cat_not_ready_laser(float time)
 	{
 		master_on_wait = true;
+		// The game, not the player, calls the kitten that ask_for_* gets up.
+		StopCoroutine ("call_cat_time");
 		yield return new WaitForSeconds (time);
 		master_on = false;
 		move_head.idle_pos ();
@@ -1154,7 +1158,7 @@ public class KittenControllerScript : MonoBehaviour {
 		curr_state = state.idle_stand;
 		cancel_all_pos ();
 		kitten_animator.CrossFade("run", 0.3f);
-		StartCoroutine (call_cat_time (0.3f));
+		StartCoroutine ("call_cat_time", 0.3f);
 	}
 
 	void ask_for_sit()
@@ -1164,7 +1168,7 @@ public class KittenControllerScript : MonoBehaviour {
 		curr_state = state.idle_sit;
 		cancel_all_pos ();
 		kitten_animator.CrossFade("run", 0.3f);
-		StartCoroutine (call_cat_time (0.3f));
+		StartCoroutine ("call_cat_time", 0.3f);
 	}
 
 	void ask_for_couch()
@@ -1177,7 +1181,7 @@ public class KittenControllerScript : MonoBehaviour {
 		cancel_all_pos ();
 		kitten_animator.CrossFade("couch", 0.3f);
 		StartCoroutine (late_crossfade(1f));
-		StartCoroutine (call_cat_time (1.3f));
+		StartCoroutine ("call_cat_time", 1.3f);
 	}
 
 	IEnumerator late_crossfade(float time)
@@ -1288,6 +1292,8 @@ public class KittenControllerScript : MonoBehaviour {
 		yield return new WaitForSeconds (timer);
 		bool in_action = false;
 		moveDirection = Vector3.zero;
+		tmp_action = UnityEngine.Random.Range (0, 100);
+		action_in_action = UnityEngine.Random.Range (0, 100);
 		// With one kitten, a new decision clears the static on_cam so the kitten can be selected
 		// again.
 		if (on_cam == true && settings.kitten_count == 1) {
@@ -1309,8 +1315,7 @@ public class KittenControllerScript : MonoBehaviour {
 			tmp_action = -1;
 		}
 			
-		// action_in_action is only ever reset to 0 in this class, so this branch runs only if
-		// another script raises it above 80.
+		// action_in_action above 80 (one decision in five) gives a special action instead.
 		if (action_in_action > 80 && tmp_action != -1) {
 			in_action = true;
 			if (curr_state == state.idle_sit) {

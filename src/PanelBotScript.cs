@@ -436,6 +436,18 @@ public class PanelBotScript : MonoBehaviour
 		
 	public void launch_whool_game()
 	{
+		if (!loading)
+		{
+			loading = true;
+			StartCoroutine(launch_whool_game_cour());
+		}
+	}
+
+	IEnumerator launch_whool_game_cour()
+	{
+		float fadeTime = fadingScript.BeginFade(1);
+		yield return new WaitForSeconds(fadeTime);
+		Application.LoadLevel("woll");
 	}
 	#region Shop
 	public void launch_shop_new()

@@ -256,6 +256,9 @@ public class PanelShopItemScript : MonoBehaviour {
 	}
 	
 	private void desactive_all_panel_items () {
+		// A tab switch drops the selection, as a purchase does: a buy follows a selection in the tab shown.
+		NGUITools.SetActive(parentBuyButton, false);
+		parentStatsButton.SetActive(false);
 		foreach (GameObject go in panel_items){
 			if(go.activeInHierarchy){
 				go.SetActive(false);

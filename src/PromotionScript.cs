@@ -121,8 +121,7 @@ public class PromotionScript : MonoBehaviour
 		int minutes = 0;
 		string text = string.Empty;
 		minutes = ((int)gap % 3600) / 60;
-		rmax = gap % 60f;
-		// The fractional seconds can round up in F0, so a value of 59.6 shows as "60".
+		rmax = (int)gap % 60;
 		if (rmax == 60)
 		{
 			rmax = 0;

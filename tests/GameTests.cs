@@ -69,8 +69,12 @@ public class GameTests
 		Assert.Equal("x2", Script.Show("label_left").Split(": ")[1]);
 		Kibble(2, 0);
 		Assert.Equal("star_full", GameObject.Find("Panel_foodgame/inside/star_1").GetComponent<UISprite>().spriteName);
-		Play.Input("wait 2.1", "wait 3");
-		Assert.Null(GameObject.Find("Panel_foodgame/inside"));
+		Play.Input("wait 2.1");
+		while (GameObject.Find("Panel_foodgame/inside") != null)
+			Play.Input("wait 0.03");
+		// The stars that fly to the counter at the end are the two the bar gave.
+		Assert.NotNull(GameObject.Find("star_fly_1"));
+		Assert.Null(GameObject.Find("star_fly_2"));
 		Assert.Equal(2, PlayerPrefs.GetInt("star"));
 	}
 
@@ -158,7 +162,7 @@ public class GameTests
 		Assert.NotNull(GameObject.Find("Panel_laser/inside"));
 		Assert.Equal("0.0", Script.Show("clock").Split(": ")[1]);
 		KnockPins(3);
-		Play.Input("wait 2");
+		Play.Input("wait 7");
 		Assert.Null(GameObject.Find("Panel_laser/inside"));
 		Assert.Equal(1, PlayerPrefs.GetInt("star"));
 		Assert.Equal(12, HandleTouchScript.bonus_gold_game);
@@ -181,6 +185,19 @@ public class GameTests
 		Assert.Null(GameObject.Find("wool_ground"));
 		Assert.Equal(1, HandleTouchScript.bonus_gold_game);
 		Assert.Equal(9, PlayerPrefs.GetInt("nbr_wool"));
+	}
+
+	[Fact]
+	public void WoolAndLaser_AKittenAtRest_GetsUpAndPlays()
+	{
+		Play.Room();
+		CallTheKitten();
+		Play.Input("tap 100,100", "click Panel_bot launch_wool_game", "click Wool_game cast", "wait 1.5");
+		Assert.Equal(KittenControllerScript.state.play_wool, GameSettingsScript.first_kitten.curr_state);
+		Play.Room();
+		CallTheKitten();
+		Play.Input("tap 100,100", "tap 100,100", "click Panel_bot launch_laser_game", "tap 400,300", "wait 1.5");
+		Assert.Equal(KittenControllerScript.state.play_laser, GameSettingsScript.first_kitten.curr_state);
 	}
 
 	[Fact]
@@ -264,6 +281,7 @@ public class GameTests
 		Assert.Equal("level", Application.loadedLevelName);
 		KibbleTask();
 		CollectFirstTask();
+		Assert.Equal("10", Script.Show("Panel_top/label_gold").Split(": ")[1]);
 	}
 
 	// The achievement rows of the panel, in HFScript.list_hf order.

@@ -200,8 +200,8 @@ public class MoneyTests
 	[Fact]
 	public void Promotion_OncePerDay_CountdownResumes()
 	{
-		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:300");
-		Assert.Matches("^4:5\\d$", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);
+		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:300.7");
+		Assert.Equal("4:59", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);	// whole seconds
 		Play.Input("wait 10", "click Panel_bot launch_shop", "wait 2", "click Panel_shop go_back_home", "wait 2");
 		Assert.False(Play.Open("Panel_promotion"));
 		Assert.NotNull(GameObject.Find("Panel_top/button_promo"));

@@ -74,7 +74,7 @@ public class RoomKittenTests
 		}
 		Assert.NotEqual(start, Kitten.transform.position);
 		Assert.Contains(KittenControllerScript.state.walk, states);
-		Assert.True(states.Count > 1);
+		Assert.Contains(KittenControllerScript.state.idle_sit, states);
 		Assert.Contains("blink", faces);
 		Assert.True(faces.Count > 1);
 	}
@@ -199,12 +199,14 @@ public class RoomKittenTests
 
 	// Sleep under 100: at its next decision the kitten goes to bed by itself.
 	[Fact]
-	public void TiredKitten_GoesToBedOnItsOwn()
+	public void TiredKitten_GoesToBedOnItsOwn_ComesWhenCalledOnceWoken()
 	{
-		Play.Room("my_sleep0=int:50");
+		Play.Room("my_sleep0=int:50", "emerald=int:10");
 		Play.Input("wait 25");
 		Assert.Equal(KittenControllerScript.state.sleep, Kitten.curr_state);
 		Assert.Equal(1, PlayerPrefs.GetInt("sleep0"));
+		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep wake_up_kitten", "click Panel_show_price pay", "wait 8");
+		CallKitten();
 	}
 
 	[Fact]

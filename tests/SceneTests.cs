@@ -95,6 +95,8 @@ public class SceneTests
 	{
 		Play.Room("gold=int:400", "nbr_day=int:3");
 		Go("launch_shop_items", "shop_items");
+		Play.Input("click Panel_shop active_eat", "click item_button_6 click", "click Panel_shop active_laser");
+		Assert.False(Active("Panel_shop/Buy"));	// a tab switch drops the selection
 		Play.Input("click Panel_shop active_eat", "click item_button_7 click");
 		Assert.Equal("300", Show("Label_price"));
 		Assert.Equal("++", Show("Label_stat"));
@@ -287,6 +289,7 @@ public class SceneTests
 		GameObject.Find("kitten").transform.position = new Vector3(2, 1, -3);
 		Play.Input("trigger kitten loose", "wait 0.5");
 		Assert.Equal(0, GameObject.Find("Panel_game").GetComponent<BellPanelGameScript>().get_score());
+		Assert.Equal("0", Show("Panel_game/label_score"));
 		Assert.Equal(8, bells.all_bell.Count(b => b.gameObject.activeSelf));
 		Assert.Equal(new Vector3(0, -2, -3), GameObject.Find("kitten").transform.position);
 		Assert.Equal(new Vector3(0, -1000, 0), GameObject.Find("Panel_score").transform.localPosition);
@@ -313,7 +316,7 @@ public class SceneTests
 	public void KeepUpBall_ThreeLivesThenScoreAndGold()
 	{
 		Play.Room("gold=int:1");
-		Engine.Load("woll");
+		Go("launch_whool_game", "woll");
 		for (int life = 0; life < 3; life++)
 			Play.Input("tap woll", "tap woll", "tap woll", "tap woll", "tap woll", "collide woll bot");
 		Assert.Equal("Score: 5", Show("Panel_score/label_score"));
