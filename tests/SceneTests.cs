@@ -296,6 +296,20 @@ public class SceneTests
 		Assert.Equal(0, Pref("gold"));
 	}
 
+	// The kitten risen above a group (as physics would lift it) leaves it: 8 s later the group stands 80 higher, its bells back.
+	[Fact]
+	public void Bells_AGroupLeftFromAboveMovesOn()
+	{
+		Play.Room();
+		Engine.Load("jump_snow");
+		Play.Input("wait 0.5", "tap 400,300", "trigger Bells_0/first kitten", "exit Bells_0 kitten", "wait 8.5");
+		Assert.Equal(3f, GameObject.Find("Bells_0").transform.position.y);
+		GameObject.Find("kitten").transform.position = new Vector3(0, 9, -3);
+		Play.Input("exit Bells_0 kitten", "wait 8.5");
+		Assert.Equal(83f, GameObject.Find("Bells_0").transform.position.y);
+		Assert.True(Active("Bells_0/first"));
+	}
+
 	[Fact]
 	public void Dreams_RetryCostsTwoEmeralds()
 	{
