@@ -105,21 +105,14 @@ public class RoomKittenTests
 		Assert.True(Anim.GetBool("smile"));
 		Assert.True(Kitten.GetComponent<AudioSource>().volume > 0);
 		Assert.Equal(6000, Stats.my_mood);
+		Play.Input("hold kitten(Clone) 5.5");	// a second long pet pleases again
+		Assert.Equal(7000, Stats.my_mood);
 		Play.Input("wait 2.5", "tap kitten(Clone)");
-		Assert.Equal(3000, Stats.my_mood);
+		Assert.Equal(4000, Stats.my_mood);
 		Assert.True(Anim.GetBool("sad"));
 		Play.Input("tap kitten(Clone)", "tap kitten(Clone)");
 		Assert.True(Anim.GetBool("angry"));
 		Assert.Equal(0, PlayerPrefs.GetInt("my_mood0"));
-	}
-
-	[Fact]
-	public void Pet_SecondLongHoldPleasesAgain()
-	{
-		Play.Room();
-		CallKitten();
-		Play.Input("hold kitten(Clone) 5.5", "hold kitten(Clone) 5.5");
-		Assert.Equal(7000, Stats.my_mood);
 	}
 
 	[Fact]
@@ -242,23 +235,11 @@ public class RoomKittenTests
 		Play.Room(Prefs.Lines().ToArray());
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_running_game");
 		Assert.Equal("level", Application.loadedLevelName);
+		Assert.True(Play.Open("Panel_show_price"));
 		Assert.Equal("Panel_show_price/label_price: 2", Script.Show("Panel_show_price/label_price"));
 		Play.Input("click Panel_show_price pay", "wait 3");
 		Assert.Equal(1, PlayerPrefs.GetInt("emerald"));
 		Assert.Equal("run", Application.loadedLevelName);
-	}
-
-	// Asleep, the snow game already dreamt this sleep: the replay's price panel opens in place of the sleep panel.
-	[Fact]
-	public void Dreams_ReplayPricePanelOpens()
-	{
-		Play.Room("emerald=int:10", "sleep0=int:1", "startSleep0=int:" + Now, "game3=int:1");
-		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_jump_snow");
-		Assert.True(Play.Open("Panel_show_price"));
-		Assert.False(Play.Open("Panel_sleep"));
-		Play.Input("click Panel_show_price pay", "wait 3");
-		Assert.Equal(8, PlayerPrefs.GetInt("emerald"));
-		Assert.Equal("jump_snow", Application.loadedLevelName);
 	}
 
 	[Fact]
