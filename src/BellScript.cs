@@ -24,7 +24,7 @@ BellPanelGameScript panel_game;
             gameObject.SetActive(false);
             explode.transform.position = transform.position;
             explode.Play();
-            AudioSource.PlayClipAtPoint(clip, Vector3.zero);
+            AudioSource.PlayClipAtPoint(clip, transform.position);
 		}
   }
 }

@@ -71,10 +71,12 @@ public void zoom_in(){
 	// Zoom in runs at 2.5, five times the speed of zoom out at 0.5.
 	zoomSpeed = 2.5f;
 	zoomin = true;
+	zoomout = false;
 }
 public void zoom_out(){
 	zoomSpeed =0.5f;
 	zoomout = true;
+	zoomin = false;
 }
 
 public void follow_sleep(){

@@ -69,13 +69,13 @@ public GameObject[] all_croquettes;
 				if(dir.magnitude > 0.1f){
 					used = true;
 					AudioSource.PlayClipAtPoint(whoosh, Vector3.zero);
-					startTouch = false;
                     // Physics is turned on only at release; the croquette stays kinematic while
                     // held.
                     GetComponent<Rigidbody>().isKinematic = false;
                     my_rigidbody.AddForce(dir.normalized * strength);
                     foodGameScript.Refresh_croquette_left();
 				}
+				startTouch = false;
 			}
 		}
 	}

@@ -70,9 +70,6 @@ public class FoodGameScript : MonoBehaviour {
 			game_level = 3;
 		}
 
-		//GAME TEST :
-		game_level = 2;
-
 		// Fixed pool of 20; one croquette is shown at a time and advanced in
 		// Refresh_croquette_left.
 		tabCroquettes = new GameObject[20];

@@ -308,7 +308,7 @@ public class GriffoirGameScript : MonoBehaviour
 
         foreach (GameObject go in all_dot)
         {
-            if (go.activeInHierarchy)
+            if (go.activeInHierarchy && !end)
             {
                 if (all_dotScript[count].curr_color == color && all_dotScript[count].move)
                 {

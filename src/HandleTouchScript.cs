@@ -60,8 +60,7 @@ public class HandleTouchScript : MonoBehaviour
             current_position = Vector3.zero;
 
             // Up and down need a horizontal drift within ±0.3; the left and right checks follow,
-            // so a diagonal with both components above 0.3 matches nothing, leaves curr_touch
-            // unchanged, and still fires OnTouch.
+            // so a diagonal with both components above 0.3 matches nothing and fires no OnTouch.
             if (new_vector.y > 0 && new_vector.x >= -0.3f && new_vector.x <= 0.3f && new_vector.y >= new_vector.x)
             {
                 curr_touch = all_touch.go_up;
@@ -89,7 +88,7 @@ public class HandleTouchScript : MonoBehaviour
             }
             
 
-            if (OnTouch != null)
+            if (OnTouch != null && !available)
             {
                 OnTouch();
             }

@@ -477,6 +477,7 @@ public class KittenControllerScript : MonoBehaviour {
 				move_head.reset ();
 				cancel_all_pos ();
 				StopAllCoroutines ();
+				calcul_fall = true;
 				kitten_animator.CrossFade ("idle", 0.3f);
 				StartCoroutine ("change_state", 1);
 				curr_state = state.idle_stand;
@@ -794,6 +795,7 @@ public class KittenControllerScript : MonoBehaviour {
 	{
 		moveDirection = Vector3.zero;
 		StopAllCoroutines ();
+		calcul_fall = true;
 		StopCoroutine("change_state");
 		StopCoroutine("stand_up");
 	}
@@ -1092,7 +1094,7 @@ public class KittenControllerScript : MonoBehaviour {
 	/// </summary>
 	public void wake_up()
 	{
-		if (_cameraFollow.follow == head_kitten) {
+		if (_cameraFollow.target == head_kitten) {
 			panel_bot.reset ();
 		}
 		if (reference == 0) {
@@ -1206,6 +1208,7 @@ public class KittenControllerScript : MonoBehaviour {
 	{
 		StopCoroutine ("change_state");
 		StopAllCoroutines ();
+		calcul_fall = true;
 		Debug.Log ("call_cat()");
 		// on_cam is static and shared by both kittens; while true, neither kitten reacts to
 		// call_kitten's first-tap branch.
@@ -1432,7 +1435,7 @@ public class KittenControllerScript : MonoBehaviour {
 			cancel_all_pos ();
 			move_head.idle_pos ();
 			if (other_kitten) {
-				if (other_kitten.curr_state == state.sleep) {
+				if (other_kitten.curr_state == state.sleep || other_kitten.curr_state == state.go_sleep) {
 					to_pos = new Vector3 (2.81f, transform.position.y, 8f);
 				} else {
 					to_pos = new Vector3 (1.57f, transform.position.y, 8.96f);

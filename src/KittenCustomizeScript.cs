@@ -64,6 +64,9 @@ public class KittenCustomizeScript : MonoBehaviour
 	public void refresh(){
 		Hide_all(new_stuff);
 		Hide_all(new_jewel);
+		Hide_all(new_glasses);
+		Hide_all(new_neck);
+		Hide_all(new_eyes);
 
 		// All keys end with reference, so each kitten keeps its own slots; -1 means nothing
 		// equipped.

@@ -106,6 +106,8 @@ public class LaserGameScript : MonoBehaviour
 		NGUITools.SetActive(panel_tutorial, false);
 		finish = false;
 		isPlaying = true;
+		// A more-time offer left open by the last round's end or back button is closed.
+		panel_timer.SetActive(false);
 		nbr_quille_down = 0;
 		// Start at 29 seconds; each wave adds 2.5 seconds in add_quille.
 		clock.myTime = 29.0f;

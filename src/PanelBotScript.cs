@@ -78,10 +78,12 @@ public class PanelBotScript : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.L))
         {
             PlayerPrefs.DeleteAll();
         }
+#endif
         if(Input.GetKeyDown(KeyCode.Escape))
         {
             tweenPanelClose.Toggle();

@@ -89,6 +89,9 @@ public class PanelShowPriceScript : MonoBehaviour
 
 	public void pay()
 	{
+		// A tap while the paid dream already fades in pays nothing more.
+		if(panelSleep.loadGame)
+			return;
 
 		// The wake-up takes the 7 gems it shows, and none during the tutorial's wake-up (step 11, 12 once woken).
 		if(curr_state == state.wake_up && (settings.emerald >= 7 || PlayerPrefs.GetInt("tutorial", 0) == 11))

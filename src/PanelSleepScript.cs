@@ -10,7 +10,7 @@ public class PanelSleepScript : MonoBehaviour
 	public PanelShowPriceScript panelShowPrice;
 
 	public FadingScript fadingScript;
-	private bool loadGame;
+	public bool loadGame;
 
 	public TweenScale TweenScalePanelWakeUpFacebook;
 	public UILabel labelFacebook;

@@ -31,9 +31,8 @@ public class PromotionScript : MonoBehaviour
 		}
 		if (PlayerPrefs.GetFloat("rest", 0) > 0)
 		{
-			// Compares only the day of the month, so the same day number in another month also
-			// counts as today.
-			if (PlayerPrefs.GetInt("lastPromoDay",0) == DateTime.Today.Day)
+			// Days are counted from DateTime.MinValue, so no other month or year counts as today.
+			if (PlayerPrefs.GetInt("lastPromoDay",0) == (DateTime.Today - DateTime.MinValue).Days)
 			{
 				// The 600 default is never used here because the saved value was already checked
 				// above zero.
@@ -53,7 +52,7 @@ public class PromotionScript : MonoBehaviour
 		{
 			// The realtimeSinceStartup check means Start skips the promo during the first 10
 			// seconds of a session.
-			if (PlayerPrefs.GetInt("lastPromoDay",0) != DateTime.Today.Day && Time.realtimeSinceStartup > 10)
+			if (PlayerPrefs.GetInt("lastPromoDay",0) != (DateTime.Today - DateTime.MinValue).Days && Time.realtimeSinceStartup > 10)
 			{
 				StartPromo(true);
 			}
@@ -90,7 +89,7 @@ public class PromotionScript : MonoBehaviour
 
 	public void StartPromo(bool toggle)
 	{
-		PlayerPrefs.SetInt("lastPromoDay", DateTime.Today.Day);
+		PlayerPrefs.SetInt("lastPromoDay", (DateTime.Today - DateTime.MinValue).Days);
 		if (toggle){
 			rest = waitingTime; 	
 			Toggle();

@@ -175,6 +175,7 @@ public class RunKittenScript : MonoBehaviour {
 	   Time.timeScale=1;
 	   run_camera.reset();
 	   transform.localPosition= new Vector3(0,-2,7.728f);
+	   x_pos=0;
 	  }
 	  }
 	  

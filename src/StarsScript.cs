@@ -76,6 +76,7 @@ public class StarsScript : MonoBehaviour {
 		_tweenPosition.PlayForward();
 		_tweenRotation.PlayForward();
 
+		CancelInvoke("Arrive");
 		Invoke("Arrive",4f);
 	}
 

@@ -358,6 +358,7 @@ public class TaskScript : MonoBehaviour
 
 	void Update(){
 		//debug
+#if UNITY_EDITOR
 		if (Input.GetKeyDown (KeyCode.A)) {
 			valid_task (list_task.wool_1_star);
 			valid_task (list_task.wool_2_star);
@@ -396,5 +397,6 @@ public class TaskScript : MonoBehaviour
 			valid_task (list_task.use_all_soap);
 			valid_task (list_task.play_dreams);
 		}
+#endif
 	}
 }

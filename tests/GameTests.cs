@@ -43,8 +43,17 @@ public class GameTests
 	[Fact]
 	public void KibbleGame_TwelveInTheBowl_ThreeStars_ThenTheKittenEats()
 	{
+		// The triangles given at first: six to throw, three to score.
 		Play.Room();
 		Play.Input("click Panel_bot ask_pet_eat", "wait 5");
+		Assert.Equal("label_left: x6", Script.Show("label_left"));
+		Assert.Equal("label_score: 0/3", Script.Show("label_score"));
+
+		Play.Room("item_active2=int:8");	// the fish
+		Play.Input("click Panel_bot ask_pet_eat", "wait 5");
+		// A press on the kibble that throws nothing, then a swipe elsewhere: nothing flies.
+		Play.Input("hold croquette(Clone) 0.2", "drag 100,100 bowl_eat", "wait 0.5");
+		Assert.Equal("label_left: x12", Script.Show("label_left"));
 		Kibble(12, 0);
 		Assert.Equal("12/12", Script.Show("label_score").Split(": ")[1]);
 		Play.Input("wait 3");
@@ -58,7 +67,7 @@ public class GameTests
 	[Fact]
 	public void KibbleGame_StarsAtThreeSixNine_ShortScoreOpensTheTimer_BuyTwoMore_ThenItEnds()
 	{
-		Play.Room();
+		Play.Room("item_active2=int:8");
 		Play.Input("click Panel_bot ask_pet_eat", "wait 5");
 		Kibble(4, 8);
 		Assert.Equal("star_full", GameObject.Find("Panel_foodgame/inside/star_0").GetComponent<UISprite>().spriteName);
@@ -166,6 +175,20 @@ public class GameTests
 		Assert.Null(GameObject.Find("Panel_laser/inside"));
 		Assert.Equal(1, PlayerPrefs.GetInt("star"));
 		Assert.Equal(12, HandleTouchScript.bonus_gold_game);
+	}
+
+	[Fact]
+	public void LaserGame_LeftDuringTheMoreTimeOffer_TheNextRoundRunsItsClock()
+	{
+		Play.Room();
+		Play.Input("click Panel_bot launch_laser_game", "tap 400,300", "wait 0.5");
+		KnockPins(9);
+		Play.Input("wait 40");
+		KnockPins(3);
+		Assert.NotNull(GameObject.Find("Panel_laser/panel_timer"));
+		Play.Input("click Laser_game button_back", "wait 2", "click Panel_bot launch_laser_game", "tap 400,300", "wait 6");
+		Assert.NotNull(GameObject.Find("Panel_laser/inside"));
+		Assert.Null(GameObject.Find("Panel_laser/panel_timer"));
 	}
 
 	[Fact]

@@ -191,7 +191,7 @@ public class MoneyTests
 		Assert.Equal("level", Application.loadedLevelName);
 		Assert.True(Play.Open("Panel_promotion"));
 		Assert.Matches("^9:[45]\\d$", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);
-		Assert.Equal(DateTime.Today.Day, PlayerPrefs.GetInt("lastPromoDay"));
+		Assert.Equal((DateTime.Today - DateTime.MinValue).Days, PlayerPrefs.GetInt("lastPromoDay"));
 		Assert.InRange(PlayerPrefs.GetFloat("rest"), 590f, 600f);
 		Play.Input("click Panel_InApp BuyConsumable promo_200");
 		Assert.Equal("promo_200", UnityPurchasing.PurchasesStarted.Last());
@@ -200,13 +200,13 @@ public class MoneyTests
 	[Fact]
 	public void Promotion_OncePerDay_CountdownResumes()
 	{
-		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:300.7");
+		Play.Room("emerald=int:0", "lastPromoDay=int:" + (DateTime.Today - DateTime.MinValue).Days, "rest=float:300.7");
 		Assert.Equal("4:59", GameObject.Find("Panel_top/button_promo/label_time").GetComponent<UILabel>().text);	// whole seconds
 		Play.Input("wait 10", "click Panel_bot launch_shop", "wait 2", "click Panel_shop go_back_home", "wait 2");
 		Assert.False(Play.Open("Panel_promotion"));
 		Assert.NotNull(GameObject.Find("Panel_top/button_promo"));
 		Assert.InRange(PlayerPrefs.GetFloat("rest"), 280f, 290f);
-		Play.Room("emerald=int:0", "lastPromoDay=int:" + DateTime.Today.Day, "rest=float:1");
+		Play.Room("emerald=int:0", "lastPromoDay=int:" + (DateTime.Today - DateTime.MinValue).Days, "rest=float:1");
 		Play.Input("wait 2");
 		Assert.Null(GameObject.Find("Panel_top/button_promo"));
 		Assert.Equal(0f, PlayerPrefs.GetFloat("rest"));
@@ -255,7 +255,10 @@ public class MoneyTests
 		Play.Input("click Panel_bot in_app_panel_gold_toggle", "click Panel_tiger Toggle");
 		Assert.False(Play.Open("Panel_InApp"));
 		Assert.True(Play.Open("Panel_golds") && Play.Open("Panel_tiger"));
-		Play.Input("key Escape");
+		// The letter keys of a phone's keyboard neither erase the save nor complete the tasks.
+		Play.Input("key L", "key A", "key Escape");
+		Assert.Equal(1, Money("kitten_count"));
+		Assert.Equal(0, Money("valided_task_1"));
 		Assert.True(Play.Open("Panel_close"));
 		Play.Input("click Panel_close close_panel");
 		Assert.False(Play.Open("Panel_close"));

@@ -88,6 +88,11 @@ public class RoomKittenTests
 		Assert.Equal(KittenControllerScript.state.idle_sit, Kitten.curr_state);
 		Play.Input("tap 100,100");
 		Assert.Equal(KittenControllerScript.state.idle_couch, Kitten.curr_state);
+		// A swipe up sits it up; a diagonal one after it is no gesture.
+		Play.Input("drag 100,100 100,400", "wait 0.6", "drag 100,100 700,400", "wait 0.6");
+		Assert.Equal(KittenControllerScript.state.idle_sit, Kitten.curr_state);
+		Play.Input("tap 100,100");
+		Assert.Equal(KittenControllerScript.state.idle_couch, Kitten.curr_state);
 		Play.Input("drag 400,100 100,100");
 		Assert.Equal(KittenControllerScript.state.on_back, Kitten.curr_state);
 		Assert.True(Anim.GetBool("on_back"));
@@ -200,6 +205,12 @@ public class RoomKittenTests
 		Assert.Equal(1, PlayerPrefs.GetInt("sleep0"));
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep wake_up_kitten", "click Panel_show_price pay", "wait 8");
 		CallKitten();
+
+		// Two tired kittens, the second setting off while the first still walks: each takes its own bed.
+		Play.Room("kitten_count=int:2", "my_kittens1=int:3", "my_sleep0=int:50", "my_sleep1=int:50");
+		Play.Input("wait 25");
+		Assert.Equal(KittenControllerScript.state.sleep, GameSettingsScript.second_kitten.curr_state);
+		Assert.True((Kitten.transform.position - GameSettingsScript.second_kitten.transform.position).magnitude > 1);
 	}
 
 	[Fact]
@@ -225,20 +236,20 @@ public class RoomKittenTests
 	[Fact]
 	public void Dreams_FreeOnceASleep_ReplayCostsTwoEmeralds()
 	{
-		Play.Room("emerald=int:3");
+		Play.Room("emerald=int:5");
 		Sleep();
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_running_game", "wait 1");
 		Assert.Equal("run", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("game0"));
-		Assert.Equal(3, PlayerPrefs.GetInt("emerald"));
+		Assert.Equal(5, PlayerPrefs.GetInt("emerald"));
 
 		Play.Room(Prefs.Lines().ToArray());
 		Play.Input("click Panel_bot kitten_panel_sleep", "click Panel_sleep launch_running_game");
 		Assert.Equal("level", Application.loadedLevelName);
 		Assert.True(Play.Open("Panel_show_price"));
 		Assert.Equal("Panel_show_price/label_price: 2", Script.Show("Panel_show_price/label_price"));
-		Play.Input("click Panel_show_price pay", "wait 3");
-		Assert.Equal(1, PlayerPrefs.GetInt("emerald"));
+		Play.Input("click Panel_show_price pay", "wait 0.2", "click Panel_show_price pay", "wait 3");	// tapped twice during the fade
+		Assert.Equal(3, PlayerPrefs.GetInt("emerald"));
 		Assert.Equal("run", Application.loadedLevelName);
 	}
 
@@ -274,6 +285,14 @@ public class RoomKittenTests
 		Input.SetTouches();
 		Assert.True(cam.fieldOfView < wheel);
 		Assert.Empty(Engine.Errors);
+
+		// The cat tree zooms in, its back button out; a new game at once zooms in, its end out again.
+		Play.Room();
+		Play.Input("click Panel_bot ask_pet_griffoir", "wait 8", "click Griffoir_game button_back", "wait 1",
+			"click Panel_bot ask_pet_griffoir", "wait 8");
+		Assert.True(Camera.main.fieldOfView < 11);
+		Play.Input("click Griffoir_game button_back", "wait 15");
+		Assert.True(Camera.main.fieldOfView > 59);
 	}
 
 	// Rules.

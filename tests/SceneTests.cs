@@ -243,8 +243,8 @@ public class SceneTests
 		Play.Input("drag 400,240 250,240", "wait 3");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.InRange(kitten.transform.localPosition.x, -2.97f, -1.5f);
-		Play.Input("trigger kitten tuto_obstacle_up");
-		Assert.InRange(kitten.transform.localPosition.x, -0.1f, 0f);
+		Play.Input("trigger kitten tuto_obstacle_up", "wait 2");	// back in the middle lane, where it stays
+		Assert.InRange(kitten.transform.localPosition.x, -0.1f, 0.1f);
 		Play.Input("trigger tuto_down_done kitten");
 		Assert.Equal(1, Pref("tuto_run"));
 		Assert.False(Active("tutorial_decor"));

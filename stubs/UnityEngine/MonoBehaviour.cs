@@ -60,5 +60,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) =>
 			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, due = Time.now + time });
+		public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.owner == this && t.name == methodName);
 	}
 }
