@@ -148,12 +148,13 @@ public class GriffoirGameScript : MonoBehaviour
     }
     private bool end=false;
     /// <summary>
-    /// Lives are only lost once the first star is full; before that, misses cost nothing.
+    /// Lives are only lost once the first star is full; before that, and after the end, misses cost
+    /// nothing.
     /// </summary>
     public void Missed()
     {
                 
-        if(all_sprite_stars[0].enabled && all_sprite_stars[0].spriteName=="star_full")
+        if(!end && all_sprite_stars[0].enabled && all_sprite_stars[0].spriteName=="star_full")
         {
             
             // pos_heart keeps counting past 3, so Game_over fires once, exactly when the third

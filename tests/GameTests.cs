@@ -127,6 +127,9 @@ public class GameTests
 		Assert.NotNull(GameObject.Find("Panel_bot"));
 		Assert.True(HandleTouchScript.bonus_gold_game >= 88);
 		Assert.Equal(HandleTouchScript.bonus_gold_game.ToString(), GameObject.Find("Panel_griffoir").transform.Find("inside/label_gold").GetComponent<UILabel>().text);
+		// The dots left to fall through after the win end nothing more: the needs change once.
+		Assert.Equal(5100, PlayerPrefs.GetInt("my_fur0"));
+		Assert.Equal(3500, PlayerPrefs.GetInt("my_sleep0"));
 	}
 
 	[Fact]
