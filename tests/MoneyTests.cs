@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 7: settings, wheel, gold packs, in-app purchases, ads, promotion, reminders, Facebook,
+// Settings, wheel, gold packs, in-app purchases, ads, promotion, reminders, Facebook,
 // panels and leaving the room, each from the room ("level") of a player who has a kitten.
 public class MoneyTests
 {
@@ -15,7 +15,6 @@ public class MoneyTests
 		return PlayerPrefs.GetInt(key);
 	}
 
-	// Job 20.
 	[Fact]
 	public void Settings_MuteAndRateLink()
 	{
@@ -55,7 +54,7 @@ public class MoneyTests
 		Assert.Equal("1000", GameObject.Find("label_gold").GetComponent<UILabel>().text);
 	}
 
-	// Job 21: five stars spin the wheel; a press during the spin costs nothing; the prize is the slot shown.
+	// Five stars spin the wheel; a press during the spin costs nothing; the prize is the slot shown.
 	[Fact]
 	public void FortuneWheel_SpinGivesThePrizeShown()
 	{
@@ -87,7 +86,6 @@ public class MoneyTests
 		Assert.True(Play.Open("Panel_InApp"));
 	}
 
-	// Job 22.
 	[Fact]
 	public void GoldPack_FromTheBottomMenu()
 	{
@@ -114,7 +112,7 @@ public class MoneyTests
 		Assert.Equal("$0.99", GameObject.Find("label_price_50_emeralds").GetComponent<UILabel>().text);
 	}
 
-	// Job 23: the store answers every purchase unpaid.
+	// The store answers every purchase unpaid.
 	[Fact]
 	public void InApp_PurchaseLeftUnpaid_CreditsNothing()
 	{
@@ -142,7 +140,7 @@ public class MoneyTests
 		Assert.Equal(1, PlayerPrefs.GetInt("purchase_done"));
 	}
 
-	// Job 23: a store plugin's message to ValidInApp, sent here by the test itself, credits the pack it names.
+	// A store plugin's message to ValidInApp, sent here by the test itself, credits the pack it names.
 	[Fact]
 	public void InApp_StoreMessage_CreditsThePack()
 	{
@@ -152,7 +150,7 @@ public class MoneyTests
 		Assert.Equal("650", GameObject.Find("label_emerald").GetComponent<UILabel>().text);
 	}
 
-	// Job 24: the kibble game's "two more" shows an interstitial; the gift box opens the rewarded video's panel.
+	// The kibble game's "two more" shows an interstitial; the gift box opens the rewarded video's panel.
 	[Fact]
 	public void Ads_InterstitialAndRewarded()
 	{
@@ -182,7 +180,7 @@ public class MoneyTests
 		}
 	}
 
-	// Job 25: a player short of emeralds, back in the room after ten seconds, gets the offer.
+	// A player short of emeralds, back in the room after ten seconds, gets the offer.
 	[Fact]
 	public void Promotion_OfferedWithCountdown()
 	{
@@ -212,7 +210,6 @@ public class MoneyTests
 		Assert.Equal(0f, PlayerPrefs.GetFloat("rest"));
 	}
 
-	// Job 26.
 	[Fact]
 	public void Reminders_ScheduledAtLaunch()
 	{
@@ -228,7 +225,7 @@ public class MoneyTests
 		Assert.Empty(NotificationManager.Scheduled);
 	}
 
-	// Job 27: the SDK covering the game pauses it; revealing it resumes.
+	// The SDK covering the game pauses it; revealing it resumes.
 	[Fact]
 	public void Facebook_InitAndPauseResume()
 	{
@@ -243,7 +240,6 @@ public class MoneyTests
 		Assert.Equal(2, FB.ActivateAppCount);
 	}
 
-	// Job 29.
 	[Fact]
 	public void Panels_OpenCloseQuitAndFightKub()
 	{
@@ -268,7 +264,7 @@ public class MoneyTests
 		Assert.Null(GameObject.Find("Panel_screen"));
 	}
 
-	// Job 30: each way out of the room darkens the screen first, then loads its scene.
+	// Each way out of the room darkens the screen first, then loads its scene.
 	[Fact]
 	public void LeaveRoom_FadeThenEachScene()
 	{

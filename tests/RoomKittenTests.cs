@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the room's kitten (jobs 1-7, 13-16, 19, 28) and the rules they rest on.
+// The room's kitten and the rules it rests on.
 public class RoomKittenTests
 {
 	static KittenControllerScript Kitten => GameSettingsScript.first_kitten;

@@ -2,10 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the scenes the room leads to (jobs 31-39) and the rules they rest on.
+// The scenes the room leads to and the rules they rest on.
 public class SceneTests
 {
-	// A player past the tutorial with one kitten (type 0), awake, on day 1.
 	// The room's button, then the scene it fades to.
 	static void Go(string button, string scene)
 	{
