@@ -14,9 +14,8 @@ public bool active = true;
                 // exit from that trigger re-enables it.
                 to.active = false;
             Vector3 posTo = to.transform.position;
-            Vector3 pos = other.transform.position;
             // Only x is taken from the destination; height and depth are kept.
-            posTo.z = pos.z;
+            posTo.z = other.transform.position.z;
             posTo.y = other.transform.position.y;
             other.transform.position = posTo;
             }

@@ -18,8 +18,7 @@ public class FadingScript : MonoBehaviour {
 	    // Clamp keeps alpha in 0..1 so the fade stops rather than overshooting.
 	    alpha = Mathf.Clamp01(alpha);
 	    
-	    Color temp_col = GUI.color;
-	    GUI.color = new Color(temp_col.r, GUI.color.g, GUI.color.b, alpha);
+	    GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 	    // A very low depth draws this above other OnGUI output.
 	    GUI.depth = drawDepth;
 	    GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), fadeOutTexture);

@@ -1414,8 +1414,7 @@ public class KittenControllerScript : MonoBehaviour {
 		}
 
 		if (body.tag == "quille") {
-			var force = hit.moveDirection;
-			Vector3 forwardForce = new Vector3(force.x, 0, hit.moveDirection.z);
+			Vector3 forwardForce = new Vector3(hit.moveDirection.x, 0, hit.moveDirection.z);
 			body.AddForce(100f * forwardForce);
 			body.BroadcastMessage ("touch");
 		}

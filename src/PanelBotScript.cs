@@ -195,7 +195,7 @@ public class PanelBotScript : MonoBehaviour
         }
         else if (settings.nbr_food <= 0)
         {
-            labelEmpty.text = string.Empty + LanguageScript.get_string(27);
+            labelEmpty.text = LanguageScript.get_string(27);
             panelManager.CloseAll();
             tweenScaleEmpty.PlayForward();
         }

@@ -127,21 +127,11 @@ public class PromotionScript : MonoBehaviour
 		}
 		if (rmax >= 10)
 		{
-			text = string.Concat(new object[]
-			{
-				minutes,
-				":",
-				rmax.ToString("F0")
-			});
+			text = minutes + ":" + rmax.ToString("F0");
 		}
 		else
 		{
-			text = string.Concat(new object[]
-			{
-				minutes,
-				":0",
-				rmax.ToString("F0")
-			});
+			text = minutes + ":0" + rmax.ToString("F0");
 		}
 		labelTime.text = text;
 		labelTimePanel.text = text;

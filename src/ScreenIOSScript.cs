@@ -17,10 +17,10 @@ public class ScreenIOSScript : MonoBehaviour {
 	/// <summary>
 	/// Per-device sizes and panel y offsets, to be set in the inspector.
 	/// </summary>
-	public int ipad_size=(int) 567;
-	public int ipadMini_size=(int)567;
-	public int iphone4_size=(int)503;
-	public int iphone5_size=(int) 425; 
+	public int ipad_size=567;
+	public int ipadMini_size=567;
+	public int iphone4_size=503;
+	public int iphone5_size=425; 
 	
 	public int ipad_bot_y=-60; 
 	public int ipad_top_y= 56;
