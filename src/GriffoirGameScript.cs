@@ -103,7 +103,7 @@ public class GriffoirGameScript : MonoBehaviour
     private int count=0;
     IEnumerator add_dot_cour()
     {
-        // Incremented on every spawn and never read in the shown code.
+        // Incremented on every spawn and never read.
         count++;
         int rand=Random.Range(0,3);
 
@@ -305,7 +305,7 @@ public class GriffoirGameScript : MonoBehaviour
     {
         int count = 0;
         int nearest_dot = -1;
-        float min_position_x = 333f;
+        float min_position_y = 333f;
 
         foreach (GameObject go in all_dot)
         {
@@ -360,16 +360,16 @@ public class GriffoirGameScript : MonoBehaviour
                     if (nearest_dot == -1)
                     {
                         nearest_dot = count;
-                        // Despite its name, min_position_x stores y: the dot with the smallest y,
-                        // the one lowest on screen, is the one punished.
-                        min_position_x = go.transform.localPosition.y;
+                        // The dot with the smallest y, the one lowest on screen, is the one
+                        // punished.
+                        min_position_y = go.transform.localPosition.y;
                     }
                     else
                     {
-                        if (min_position_x > go.transform.localPosition.y)
+                        if (min_position_y > go.transform.localPosition.y)
                         {
                             nearest_dot = count;
-                            min_position_x = go.transform.localPosition.y;
+                            min_position_y = go.transform.localPosition.y;
                         }
                     }
                     

@@ -75,9 +75,9 @@ public class MoveHeadKittenScript : MonoBehaviour {
 	/// </summary>
 	IEnumerator active_front(){
 		active = true;
-		bool behind=false;
+		bool in_front=false;
 		if(check_pos_camera()){
-			behind = true;
+			in_front = true;
 			foreach(LookAtScript lookat in all_lookat){
 				lookat.reset();
 			}
@@ -88,7 +88,7 @@ public class MoveHeadKittenScript : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.1f);
 
-		if(!behind){
+		if(!in_front){
 			StartCoroutine("active_front");
 		}
 	}

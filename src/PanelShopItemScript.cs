@@ -112,7 +112,7 @@ public class PanelShopItemScript : MonoBehaviour {
 	/// </summary>
 	private void check_item (int reference){
 		int day = PlayerPrefs.GetInt("nbr_day", 1);
-		bool de = true;
+		bool locked = true;
 		if(reference == 1 && day < 3){
 			label_day.text = LanguageScript.get_string(0) + " " + 3;
 		} else if(reference == 2 && day < 6){
@@ -132,12 +132,12 @@ public class PanelShopItemScript : MonoBehaviour {
 		} else if(reference == 22 && day < 9){
 			label_day.text = LanguageScript.get_string(0) + " " + 9;
 		} else {
-			de = false;
+			locked = false;
 		}
 
 		// all_button[0] is the buy button and all_button[1] the locked-day display; exactly one of
 		// them is active.
-		if(de){
+		if(locked){
 			all_button[0].SetActive(false);
 			all_button[1].SetActive(true);
 		} else {

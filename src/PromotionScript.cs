@@ -116,22 +116,22 @@ public class PromotionScript : MonoBehaviour
 		{
 			StopPromo();
 		}
-		float rmax = 0f;
+		float seconds = 0f;
 		int minutes = 0;
 		string text = string.Empty;
 		minutes = ((int)gap % 3600) / 60;
-		rmax = (int)gap % 60;
-		if (rmax == 60)
+		seconds = (int)gap % 60;
+		if (seconds == 60)
 		{
-			rmax = 0;
+			seconds = 0;
 		}
-		if (rmax >= 10)
+		if (seconds >= 10)
 		{
-			text = minutes + ":" + rmax.ToString("F0");
+			text = minutes + ":" + seconds.ToString("F0");
 		}
 		else
 		{
-			text = minutes + ":0" + rmax.ToString("F0");
+			text = minutes + ":0" + seconds.ToString("F0");
 		}
 		labelTime.text = text;
 		labelTimePanel.text = text;
