@@ -85,7 +85,7 @@ public class PanelShopItemScript : MonoBehaviour {
 		reference_go[reference].SetActive(true);
 		labelStat.text = int_to_plus(settings.get_power_item_ref(reference));
 		labelBonusGold.text = int_to_gold(settings.get_power_item_ref(reference));
-		labelPrice.text = priceItems[reference] + string.Empty;
+		labelPrice.text = priceItems[reference] + "";
 
 		if(curr_item == GameSettingsScript.items.wool){
 			spriteStat.spriteName = "icon_mood";

@@ -125,7 +125,7 @@ public class PanelSleepScript : MonoBehaviour
 		{
 			text += min + LanguageScript.get_string(144) + " ";
 		}
-		text += sec + string.Empty + LanguageScript.get_string(145);
+		text += sec + LanguageScript.get_string(145);
 		
 		labelTime.text = text;
 	}
